@@ -1,0 +1,130 @@
+using System;
+using System.Data;
+using System.Xml;
+using System.Reflection;
+using SYMETRO.Data;
+
+namespace SYMETRO.Entities
+{
+	/// <summary>
+	/// Read-only address row for merging; every field is exposed both as its attribute object and
+	/// as its plain string value.
+	/// </summary>
+	public class MergeAddress
+	{
+		protected StringAttribute address_Type = new StringAttribute();
+		protected StringAttribute apartment = new StringAttribute();
+		protected StringAttribute house_Name = new StringAttribute();
+		protected StringAttribute house_Number = new StringAttribute();
+		protected StringAttribute street_Description = new StringAttribute();
+		protected StringAttribute district = new StringAttribute();
+		protected StringAttribute town = new StringAttribute();
+		protected StringAttribute county = new StringAttribute();
+		protected StringAttribute postCode = new StringAttribute();
+		protected StringAttribute country = new StringAttribute();
+		protected StringAttribute residents = new StringAttribute();
+		private AttributesCollection attributes;
+		public StringAttribute Address_TypeAttribute { get { return this.address_Type; } }
+		public StringAttribute ApartmentAttribute { get { return this.apartment; } }
+		public StringAttribute House_NameAttribute { get { return this.house_Name; } }
+		public StringAttribute House_NumberAttribute { get { return this.house_Number; } }
+		public StringAttribute Street_DescriptionAttribute { get { return this.street_Description; } }
+		public StringAttribute DistrictAttribute { get { return this.district; } }
+		public StringAttribute TownAttribute { get { return this.town; } }
+		public StringAttribute CountyAttribute { get { return this.county; } }
+		public StringAttribute PostCodeAttribute { get { return this.postCode; } }
+		public StringAttribute CountryAttribute { get { return this.country; } }
+		public StringAttribute ResidentsAttribute { get { return this.residents; } }
+		public string Address_Type { get { return this.address_Type.Value; } }
+		public string Apartment { get { return this.apartment.Value; } }
+		public string House_Name { get { return this.house_Name.Value; } }
+		public string Street_Description { get { return this.street_Description.Value; } }
+		public string District { get { return this.district.Value; } }
+		public string Town { get { return this.town.Value; } }
+		public string County { get { return this.county.Value; } }
+		public string PostCode { get { return this.postCode.Value; } }
+		public string Country { get { return this.country.Value; } }
+		public string Residents { get { return this.residents.Value; } }
+		public MergeAddress()
+		{
+			this.attributes = new AttributesCollection(this); 
+		}
+		/// <summary>
+		/// This constructor never creates the attributes collection; only the parameterless one
+		/// does, so a row-built instance leaves it null.
+		/// </summary>
+		public MergeAddress(DataRow row)
+		{
+			this.Populate(row);
+		}
+		/// <summary>
+		/// Column names must match the result set exactly; note the residents column is bound under
+		/// the lower-case name "residents".
+		/// </summary>
+		protected void Populate(DataRow row)
+		{
+			SqlBinding.BindAttribute(row, "Address_Type", this.address_Type);
+			SqlBinding.BindAttribute(row, "Apartment", this.apartment);
+			SqlBinding.BindAttribute(row, "House_Name", this.house_Name);
+			SqlBinding.BindAttribute(row, "House_Number", this.house_Number);
+			SqlBinding.BindAttribute(row, "Street_Description", this.street_Description);
+			SqlBinding.BindAttribute(row, "District", this.district);
+			SqlBinding.BindAttribute(row, "Town", this.town);
+			SqlBinding.BindAttribute(row, "County", this.county);
+			SqlBinding.BindAttribute(row, "PostCode", this.postCode);
+			SqlBinding.BindAttribute(row, "Country", this.country);
+			SqlBinding.BindAttribute(row, "residents", this.residents);
+		}
+		/// <summary>
+		/// The element is named after the runtime type, so a subclass writes its own class name as
+		/// the tag.
+		/// </summary>
+		public virtual void GenerateXml(XmlTextWriter xmlWriter)
+		{
+			this.ConstructXmlElement(xmlWriter, this.GetType().Name);
+		}
+		public virtual void GenerateXml(XmlTextWriter xmlWriter, string elementTag)
+		{
+			this.ConstructXmlElement(xmlWriter, elementTag);
+		}
+		/// <summary>
+		/// Reflection over public properties: only those whose type derives from AbstractAttribute
+		/// become XML attributes, so the plain string properties are skipped.
+		/// </summary>
+		private void ConstructXmlElement(XmlTextWriter xmlWriter, string elementTag)
+		{
+			Type type = this.GetType();
+			PropertyInfo[] allProperties = type.GetProperties();
+			xmlWriter.WriteStartElement(elementTag);
+			this.SetXmlContents(xmlWriter, allProperties);
+			xmlWriter.WriteEndElement();
+		}
+		protected virtual void SetXmlContents(XmlTextWriter xmlWriter, PropertyInfo[] properties)
+		{
+			Type baseType = typeof(AbstractAttribute);
+			foreach (PropertyInfo property in properties)
+			{
+				// IsSubclassOf is false for AbstractAttribute itself, so a property typed exactly
+				// as the base class would not be written.
+				if(property.PropertyType.IsSubclassOf(baseType))
+					this.SetXmlContent(xmlWriter, property);
+			}
+		}
+		protected virtual void SetXmlContent(XmlTextWriter xmlWriter, PropertyInfo property)
+		{
+			object attribute = property.GetValue(this,null);
+			// A property returning null, or a value the support helper turns into null, writes no
+			// XML attribute at all rather than an empty one.
+			if (attribute != null)
+			{
+				string xmlValue = this.XmlDatabaseParameter(attribute);
+				if (xmlValue != null)
+					xmlWriter.WriteAttributeString(property.Name, xmlValue);
+			}
+		}
+		private string XmlDatabaseParameter(object attribute)
+		{
+			return XMLServices.XmlSupport.XmlDatabaseParameter(attribute);
+		}
+	}
+}
