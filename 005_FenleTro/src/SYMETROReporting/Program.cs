@@ -94,15 +94,14 @@ namespace SYMETROReporting
                         {
                             foreach (string s in j.ReportsToImport.ReportDefinitionFileName)
                             {
-                                // Both outcomes write the same log line, so a failed import cannot
-                                // be told apart from a successful one in the log.
+                                // A failed import is logged with the engine's reason.
                                 if (ReportingEngine.Load(s, j.Server, j.Database, j.User, j.Password) == true)
                                 {
                                     w.WriteLine("Imported: " + s);
                                 }
                                 else
                                 {
-                                    w.WriteLine("Imported: " + s);
+                                    w.WriteLine("Import failed: " + s + " - " + ReportingEngine.ErrorMessage);
                                 }
                             }
                         }
@@ -122,7 +121,7 @@ namespace SYMETROReporting
                                 }
                                 else
                                 {
-                                    w.WriteLine("Run: " + r.ReportName);
+                                    w.WriteLine("Run failed: " + r.ReportName + " - " + ReportingEngine.ErrorMessage);
                                 }
                             }
                         }
