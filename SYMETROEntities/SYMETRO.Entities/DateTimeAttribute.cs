@@ -1,0 +1,54 @@
+using System;
+
+namespace SYMETRO.Entities
+{
+	/// <summary>
+	/// A date and time within a range; an unset value reads as DateTime.MinValue.
+	/// </summary>
+	[Serializable]
+	public class DateTimeAttribute : AbstractAttribute
+	{
+		public DateTimeAttribute(InformationDomainEnum informationDomain) : this(DateTime.MinValue, DateTime.MaxValue, informationDomain)
+		{
+		}
+
+		public DateTimeAttribute(DateTime minValue, DateTime maxValue, InformationDomainEnum informationDomain) : base(informationDomain)
+		{
+			MinValue = minValue;
+			MaxValue = maxValue;
+		}
+
+		public DateTime MinValue { get; set; }
+
+		public DateTime MaxValue { get; set; }
+
+		public DateTime Value
+		{
+			get { return GetValue<DateTime>(); }
+			set { SetObjectValue(Normalise(value)); }
+		}
+
+		/// <summary>The value as it is stored: a date attribute keeps the date alone.</summary>
+		protected virtual DateTime Normalise(DateTime value)
+		{
+			return value;
+		}
+
+		protected override object DefaultValue
+		{
+			get { return Normalise(DateTime.Today); }
+		}
+
+		public override void SetDatabaseValue(object databaseValue)
+		{
+			Value = Convert.ToDateTime(databaseValue, System.Globalization.CultureInfo.InvariantCulture);
+		}
+
+		protected override string CheckLimits()
+		{
+			if (!IsNull && (Value < MinValue || Value > MaxValue))
+				return "{0} must be between " + MinValue.ToString("d") + " and " + MaxValue.ToString("d");
+			return null;
+		}
+	}
+}
