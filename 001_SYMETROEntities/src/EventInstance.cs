@@ -798,21 +798,19 @@ namespace SYMETRO.Entities
             if ((flags & EventInstanceFlags.Date) != 0)
             {
                 // An all-day event, or a request without the Time flag, shows dates only. The end
-                // date is added only when the duration spans a whole day or more.
+                // is added when the event ends on a later calendar day.
                 if (this.AllDayEvent || ((flags & EventInstanceFlags.Time) == 0))
                 {
                     retValue += this.StartDate.ToShortDateString();
 
-                    // Duration.Days counts whole 24-hour spans, not calendar days. For example,
-                    // 23:00 to 01:00 the next day gives 0 days, so no end part is shown.
-                    if (this.Duration.Days != 0)
+                    if (this.MultiDayEvent)
                         retValue += String.Format(" - {0}", this.EndDate.ToShortDateString());
                 }
                 else
                 {
                     retValue += String.Format("{0} {1}", this.StartDate.ToShortDateString(), this.StartDate.ToShortTimeString());
 
-                    if (this.Duration.Days != 0)
+                    if (this.MultiDayEvent)
                         retValue += String.Format(" - {0} {1}", this.EndDate.ToShortDateString(), this.EndDate.ToShortTimeString());
                 }
             }
@@ -824,9 +822,7 @@ namespace SYMETRO.Entities
                 if (this.MultiDayEvent && (this.AllDayEvent == false))
                 {
                     retValue += String.Format("{0} {1}", this.StartDate.ToShortDateString(), this.StartDate.ToShortTimeString());
-
-                    if (this.Duration.Days != 0)
-                        retValue += String.Format(" - {0} {1}", this.EndDate.ToShortDateString(), this.EndDate.ToShortTimeString());
+                    retValue += String.Format(" - {0} {1}", this.EndDate.ToShortDateString(), this.EndDate.ToShortTimeString());
                 }
                 else if (!this.AllDayEvent)
                     retValue += String.Format("{0} {1}", this.StartDate.ToShortTimeString(), this.EndDate.ToShortTimeString());

@@ -187,7 +187,9 @@ namespace SYMETRO.Entities
         private void resolveEventPosition(EventInstance currEvent)
         {
             DateTime minSeedTime = this.adjustTime(currEvent.StartDate);
-            DateTime maxSeedTime = this.adjustTime(currEvent.EndDate);
+            // The last slot is the one holding the event's final instant, so an event ending
+            // exactly on a slot boundary does not claim the next slot.
+            DateTime maxSeedTime = this.adjustTime(currEvent.EndDate.AddTicks(-1));
 
             int pos = 0;
             bool overlap = false;
@@ -202,10 +204,7 @@ namespace SYMETRO.Entities
 
                 overlap = false;
                 
-                // The loop stops before maxSeedTime, so the slot containing the end time is not
-                // checked. An event ending exactly on a slot boundary does not claim the next
-                // slot.
-                for(DateTime seedTime = minSeedTime.Add(this.Interval); seedTime < maxSeedTime; seedTime += this.Interval)
+                for(DateTime seedTime = minSeedTime.Add(this.Interval); seedTime <= maxSeedTime; seedTime += this.Interval)
                 {
                     EventInstances nextEvents = this.getEvents(seedTime);
 
@@ -220,7 +219,7 @@ namespace SYMETRO.Entities
             } while(overlap);
 
             // update times to match positions
-            for (DateTime seedTime = minSeedTime; seedTime < maxSeedTime; seedTime += this.Interval)
+            for (DateTime seedTime = minSeedTime; seedTime <= maxSeedTime; seedTime += this.Interval)
             {
                 EventInstances events = this.getEvents(seedTime);
 

@@ -141,9 +141,9 @@ namespace SYMETRO.Entities
 		/// </summary>
 		public bool IsValidDate(System.DateTime date)
 		{
-			// Starting one month back lets the generated series reach date's own month before
-			// comparing.
-			System.DateTime d = this.GetNextEventDate(date.AddMonths(-1));
+			// Starting EveryMonth months back lets the generated series reach date's own month
+			// before comparing.
+			System.DateTime d = this.GetNextEventDate(date.AddMonths(-this.EveryMonth));
 			// Steps forward until reaching or passing date; true only when a generated date equals
 			// it exactly, time part included.
 			while(d < date)
@@ -160,19 +160,15 @@ namespace SYMETRO.Entities
 		public override string ToString()
 		{
 			System.Text.StringBuilder msg = new System.Text.StringBuilder();
-			msg.Append("Occurs every ");
+			msg.Append("Occurs ");
 			if (this.DayToOccur == 0)
 			{
-				msg.AppendFormat("{0}", this.DayOfWeekRecurrence.ToString("G").ToLower());
+				msg.AppendFormat("every {0}", this.DayOfWeekRecurrence.ToString("G").ToLower());
 				msg.AppendFormat(" {0}", this.DayOfWeekToOccur.ToString("G"));
-			}
-			else if (1 == this.DayToOccur)
-			{
-				msg.Append("day");
 			}
 			else
 			{
-				msg.AppendFormat("{0} days", this.DayToOccur);
+				msg.AppendFormat("on day {0}", this.DayToOccur);
 			}
 
 			if (1 == this.EveryMonth)

@@ -273,10 +273,11 @@ namespace SYMETRO.Entities
 			{
 				msg.Append(" all day.");
 			}
-			else
+			else if (this.StartTime >= TimeSpan.Zero && this.EndTime < TimeSpan.FromDays(1))
 			{
-				// TimeSpans are added to day zero only so they can be formatted with the culture's
-				// short time format.
+				// Times never set keep their extreme defaults and are left out. TimeSpans are
+				// added to day zero only so they can be formatted with the culture's short time
+				// format.
 				DateTime startTime = new DateTime(0);
 				DateTime endTime = new DateTime(0);
 				startTime = startTime + this.StartTime;

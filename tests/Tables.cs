@@ -1,0 +1,36 @@
+using System.Data;
+
+namespace SYMETRO.Tests
+{
+    /// <summary>Builds result sets as the stored procedures return them.</summary>
+    static class Tables
+    {
+        /// <summary>A table with the given columns (typed by the first value that is not DBNull) and rows.</summary>
+        public static DataTable Make(string columns, params object[][] rows)
+        {
+            DataTable table = new DataTable();
+            string[] names = columns.Split(',');
+            for (int i = 0; i < names.Length; i++)
+            {
+                System.Type type = typeof(object);
+                foreach (object[] row in rows)
+                {
+                    if (row[i] != null && row[i] != System.DBNull.Value)
+                    {
+                        type = row[i].GetType();
+                        break;
+                    }
+                }
+                table.Columns.Add(names[i].Trim(), type);
+            }
+            foreach (object[] row in rows)
+                table.Rows.Add(row);
+            return table;
+        }
+
+        public static object[] Row(params object[] values)
+        {
+            return values;
+        }
+    }
+}
