@@ -1,5 +1,8 @@
 using System.Data;
 
+// The caches the entity tests fill are static and shared, so the tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace SYMETRO.Tests
 {
     /// <summary>Builds result sets as the stored procedures return them.</summary>

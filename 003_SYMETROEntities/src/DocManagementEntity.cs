@@ -48,13 +48,13 @@ namespace SYMETRO.Entities
 
 		/// <summary>
 		/// For a class that represents a separate table, update its state appropriately
-		/// The default behaviour is to move the state to updated if it is not new
+		/// The default behaviour is to move the state to updated if it is neither new nor deleted
 		/// </summary>
 		protected virtual void UpdateState()
     {
       // A New entity stays New after edits, so it is still inserted rather than updated; a Deleted
-      // entity is moved to Updated by this call.
-      if (State != EntityState.New) 
+      // entity stays Deleted.
+      if (State != EntityState.New && State != EntityState.Deleted) 
       {
         state = EntityState.Updated;
       }

@@ -91,6 +91,12 @@ namespace SYMETRO.Entities
 
 		public virtual bool Changed()
 		{
+			return isChanged();
+		}
+
+		/// <summary>Whether the value changed; a list attribute adds the changes of its items.</summary>
+		protected virtual bool isChanged()
+		{
 			return changed;
 		}
 
@@ -106,6 +112,24 @@ namespace SYMETRO.Entities
 		{
 			value = originalValue;
 			changed = false;
+		}
+
+		/// <summary>True when the attribute was null when the change flag was last cleared.</summary>
+		public bool PreviousIsNull
+		{
+			get { return originalValue == null; }
+		}
+
+		/// <summary>The value held when the change flag was last cleared.</summary>
+		protected object PreviousObjectValue
+		{
+			get { return originalValue; }
+		}
+
+		/// <summary>Takes the value of another attribute (a change, if it differs).</summary>
+		public void Assign(AbstractAttribute source)
+		{
+			SetObjectValue(source.value);
 		}
 
 		/// <summary>

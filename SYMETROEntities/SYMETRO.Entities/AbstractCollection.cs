@@ -12,11 +12,21 @@ namespace SYMETRO.Entities
 	/// A list of entities, found by ID, code or description.
 	/// </summary>
 	[Serializable]
-	public abstract class AbstractCollection : CollectionBase
+	public class AbstractCollection : CollectionBase, IIDCodeDescriptionEntityCollection
 	{
 		public void Add(IIDCodeDescriptionEntity item)
 		{
 			List.Add(item);
+		}
+
+		public void Remove(IIDCodeDescriptionEntity item)
+		{
+			List.Remove(item);
+		}
+
+		public IIDCodeDescriptionEntity Item(int index)
+		{
+			return (IIDCodeDescriptionEntity)List[index];
 		}
 
 		public IIDCodeDescriptionEntity ItemByIndex(int index)

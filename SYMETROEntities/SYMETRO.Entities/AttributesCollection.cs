@@ -7,7 +7,9 @@ namespace SYMETRO.Entities
 {
 	/// <summary>
 	/// The attributes of an entity: its attribute fields and those of its base classes, private ones
-	/// included, read when used, so attributes created after the collection are members too.
+	/// included, read when used, so attributes created after the collection are members too. An
+	/// entity that names its own attributes (IGetAttributes) has just those, as the statics of
+	/// AbstractAttribute take them.
 	/// </summary>
 	[Serializable]
 	public class AttributesCollection : IEnumerable
@@ -21,10 +23,11 @@ namespace SYMETRO.Entities
 
 		private IEnumerable<KeyValuePair<string, AbstractAttribute>> named()
 		{
+			EntityDataSetMapper.IGetAttributes listed = owner as EntityDataSetMapper.IGetAttributes;
 			foreach (FieldInfo field in AbstractAttribute.AttributeFields(owner.GetType()))
 			{
 				AbstractAttribute attribute = field.GetValue(owner) as AbstractAttribute;
-				if (attribute != null)
+				if (attribute != null && (listed == null || Array.IndexOf(listed.Attributes(), attribute) >= 0))
 					yield return new KeyValuePair<string, AbstractAttribute>(field.Name, attribute);
 			}
 		}

@@ -64,6 +64,9 @@ namespace SYMETRO.Entities
 	{
 		public int UserID { get; set; }
 
+		/// <summary>The user's own person record.</summary>
+		public int PersonID { get; set; }
+
 		public string UserName { get; set; }
 	}
 

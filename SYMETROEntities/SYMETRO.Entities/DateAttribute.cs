@@ -8,13 +8,33 @@ namespace SYMETRO.Entities
 	[Serializable]
 	public class DateAttribute : DateTimeAttribute
 	{
+		/// <summary>How the date is entered and shown.</summary>
+		public enum DateMode
+		{
+			Default,
+			DD_MM_YYYY
+		}
+
+		public DateAttribute() : this(InformationDomainEnum.NotSet)
+		{
+		}
+
 		public DateAttribute(InformationDomainEnum informationDomain) : base(informationDomain)
+		{
+		}
+
+		public DateAttribute(DateTime minValue, DateTime maxValue) : this(minValue, maxValue, InformationDomainEnum.NotSet)
 		{
 		}
 
 		public DateAttribute(DateTime minValue, DateTime maxValue, InformationDomainEnum informationDomain) : base(minValue, maxValue, informationDomain)
 		{
 		}
+
+		public DateMode Mode { get; set; }
+
+		/// <summary>The date a user most likely enters, where choosing a date starts.</summary>
+		public DateTime ProbableDate { get; set; }
 
 		protected override DateTime Normalise(DateTime value)
 		{

@@ -22,10 +22,22 @@ namespace SYMETRO.Entities
 
 		public DateTime MaxValue { get; set; }
 
+		/// <summary>
+		/// The least length of the value as text, as a text attribute has; a date, when given, is
+		/// always longer, so this bounds nothing (a residence's end date sets it to 1).
+		/// </summary>
+		public int MinLength { get; set; }
+
 		public DateTime Value
 		{
 			get { return GetValue<DateTime>(); }
 			set { SetObjectValue(Normalise(value)); }
+		}
+
+		/// <summary>The value held when the change flag was last cleared, DateTime.MinValue when null.</summary>
+		public DateTime PreviousValue
+		{
+			get { return PreviousObjectValue == null ? default(DateTime) : (DateTime)PreviousObjectValue; }
 		}
 
 		/// <summary>The value as it is stored: a date attribute keeps the date alone.</summary>

@@ -9,12 +9,27 @@ namespace SYMETRO.Entities
 	[Serializable]
 	public class EntityAttribute : AbstractAttribute
 	{
-		/// <summary>How a database value finds its entity in the collection.</summary>
+		/// <summary>
+		/// How a database value finds its entity in the collection: Code and DomainCode by the code,
+		/// Description by the description, every other form by the ID (the key the rows carry), or
+		/// by the code when the value is not a number (an address's validated flag is stored as its code).
+		/// </summary>
 		public enum enumEntityAttributeBinding
 		{
 			ID,
 			Code,
-			Description
+			Description,
+			DomainCode,
+			BIND_TO_ID,
+			USE_ID_ATTRIBUTE,
+			NumericID,
+			dataKey,
+			Basic,
+			Current,
+			NoRecordClipPrevious,
+			DefaultValue,
+			EntityObjectBinding,
+			efjEntityTempLink
 		}
 
 		public EntityAttribute(InformationDomainEnum informationDomain) : this(informationDomain, null)
@@ -27,6 +42,12 @@ namespace SYMETRO.Entities
 			TypeOfBindingUsedWhenReading = enumEntityAttributeBinding.ID;
 		}
 
+		/// <summary>An attribute that must hold a value when required is true.</summary>
+		public EntityAttribute(InformationDomainEnum informationDomain, AbstractCollectionReference validValuesDelegate, bool required) : this(informationDomain, validValuesDelegate)
+		{
+			Required = required;
+		}
+
 		/// <summary>Gives the collection of the valid values.</summary>
 		public AbstractCollectionReference ValidValuesDelegate { get; set; }
 
@@ -36,6 +57,12 @@ namespace SYMETRO.Entities
 		{
 			get { return (IIDCodeDescriptionEntity)ObjectValue; }
 			set { SetObjectValue(value); }
+		}
+
+		/// <summary>The entity held when the change flag was last cleared.</summary>
+		public IIDCodeDescriptionEntity PreviousValue
+		{
+			get { return (IIDCodeDescriptionEntity)PreviousObjectValue; }
 		}
 
 		/// <summary>The valid values, or null when the attribute has none.</summary>
@@ -60,11 +87,13 @@ namespace SYMETRO.Entities
 			switch (TypeOfBindingUsedWhenReading)
 			{
 				case enumEntityAttributeBinding.Code:
+				case enumEntityAttributeBinding.DomainCode:
 					return values.ItemByCode(Convert.ToString(databaseValue));
 				case enumEntityAttributeBinding.Description:
 					return values.ItemByDescription(Convert.ToString(databaseValue));
 				default:
-					return values.ItemByID(Convert.ToInt32(databaseValue));
+					int id;
+					return int.TryParse(Convert.ToString(databaseValue), out id) ? values.ItemByID(id) : values.ItemByCode(Convert.ToString(databaseValue));
 			}
 		}
 

@@ -116,7 +116,8 @@ namespace SYMETRO.Entities
 		idStudentConcessionWrite,
 		idStudentContactWrite,
 		itNone,
-		CalendarInformation
+		CalendarInformation,
+		StudentTransferredFiles
 	}
 
 	/// <summary>

@@ -8,11 +8,19 @@ namespace SYMETRO.Entities
 	[Serializable]
 	public class IntegerAttribute : AbstractAttribute
 	{
+		public IntegerAttribute() : this(InformationDomainEnum.NotSet)
+		{
+		}
+
 		public IntegerAttribute(InformationDomainEnum informationDomain) : this(int.MinValue, int.MaxValue, informationDomain)
 		{
 		}
 
 		public IntegerAttribute(int minValue, InformationDomainEnum informationDomain) : this(minValue, int.MaxValue, informationDomain)
+		{
+		}
+
+		public IntegerAttribute(int minValue, int maxValue) : this(minValue, maxValue, InformationDomainEnum.NotSet)
 		{
 		}
 

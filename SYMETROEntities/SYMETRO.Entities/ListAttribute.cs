@@ -10,6 +10,10 @@ namespace SYMETRO.Entities
 	[Serializable]
 	public abstract class ListAttribute : AbstractAttribute
 	{
+		protected ListAttribute() : this(InformationDomainEnum.NotSet)
+		{
+		}
+
 		protected ListAttribute(InformationDomainEnum informationDomain) : base(informationDomain)
 		{
 			Value = createEmptyList();
@@ -33,6 +37,23 @@ namespace SYMETRO.Entities
 		public object Item(int index)
 		{
 			return Value[index];
+		}
+
+		/// <summary>The last validation failure of the list, for the derived class to record.</summary>
+		protected string lastValidationError;
+
+		private IList previousValue;
+
+		/// <summary>A copy of the list as it was when the change flag was last cleared.</summary>
+		public IList PreviousValue
+		{
+			get { return previousValue; }
+		}
+
+		public override void ClearChangeFlag()
+		{
+			base.ClearChangeFlag();
+			previousValue = Value == null ? null : new ArrayList(Value);
 		}
 	}
 }

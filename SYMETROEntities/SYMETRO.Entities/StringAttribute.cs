@@ -22,6 +22,10 @@ namespace SYMETRO.Entities
 			ReadOnly = readOnly;
 		}
 
+		public StringAttribute(int minLength, int maxLength) : this(minLength, maxLength, InformationDomainEnum.NotSet)
+		{
+		}
+
 		public StringAttribute(int minLength, int maxLength, InformationDomainEnum informationDomain) : base(informationDomain)
 		{
 			MinLength = minLength;

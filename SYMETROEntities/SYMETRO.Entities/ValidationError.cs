@@ -8,6 +8,10 @@ namespace SYMETRO.Entities
 	[Serializable]
 	public class ValidationError
 	{
+		public ValidationError() : this(string.Empty)
+		{
+		}
+
 		public ValidationError(string message) : this(message, string.Empty, null)
 		{
 		}
@@ -23,7 +27,7 @@ namespace SYMETRO.Entities
 			Source = source;
 		}
 
-		public string Message { get; private set; }
+		public string Message { get; set; }
 
 		/// <summary>The name of the attribute at fault, if any.</summary>
 		public string AttributeName { get; private set; }
