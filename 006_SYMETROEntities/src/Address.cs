@@ -91,8 +91,9 @@ namespace SYMETRO.Entities
             clone.id.Value = GetNextAddressId();
             // A copied address is treated as not validated, even when the source was.
             clone.validated.Value = AddressValidatedCollection.GetValues().ItemByCode("F");
-            // This clears the source's change flags, not the clone's.
-            ClearChangeFlag();
+            // The copy is a new address, inserted when saved; the source is left as it was.
+            clone.ClearChangeFlag();
+            clone.State = AddressState.New;
 			return clone;
 		}
 

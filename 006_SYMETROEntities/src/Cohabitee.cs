@@ -212,9 +212,7 @@ namespace SYMETRO.Entities {
         public string getSaveXMLContent() {
             DatabaseXMLParameter saveData = new DatabaseXMLParameter();
             BuildCohabiteeSaveXML(saveData);
-            // The column names come from PersonAddress, not this class, so the two column lists
-            // have to stay in step with the values appended above.
-            return saveData.XMLContent(PersonAddress.GetSaveXMLColumnNames());
+            return saveData.XMLContent(GetSaveXMLColumnNames());
         }
 
         private string StateToString() {

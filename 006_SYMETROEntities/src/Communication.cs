@@ -58,10 +58,16 @@ namespace SYMETRO.Entities
                 || phones.State == TelephoneState.Updated;
         }
 
+        /// <summary>
+        /// Clears the collections' own flags and those of every e-mail and phone, which then
+        /// count as Unchanged.
+        /// </summary>
         public void ClearChangeFlags()
         {
             emails.ClearChangeFlag();
             phones.ClearChangeFlag();
+            emails.ClearChangeFlags();
+            phones.ClearChangeFlags();
         }
 
         /// <summary>

@@ -270,7 +270,9 @@ namespace SYMETRO.Entities
 
 			foreach (EMail newEmail in this.Value)
 			{
-				messages.Add(newEmail.Validate());
+				// A deleted address is only removed by the save, so it is not checked.
+				if (newEmail.State != EMailState.Deleted)
+					messages.Add(newEmail.Validate());
 				// Stops at the first address with errors and reports only that address's first
 				// message.
 				valid = messages.Count == 0;
@@ -294,7 +296,8 @@ namespace SYMETRO.Entities
 
 			foreach (EMail newEmail in this.Value)
 			{
-				messages.Add(newEmail.Validate());
+				if (newEmail.State != EMailState.Deleted)
+					messages.Add(newEmail.Validate());
 			}
 
 			// Duplicate checks run only when every address is valid on its own, since they read

@@ -495,9 +495,9 @@ namespace SYMETRO.Entities
             PersonAddress thisAddress = this;     // just making code compatible with previous version
             PersonAddress thatAddress = obj as PersonAddress; // just making code compatible with previous version
 
-            // Any address without a type compares as greater than the other one.
+            // An address without a type sorts after those with one; two without a type are equal.
             if (thisAddress.AddressType == null || thatAddress.AddressType == null)
-                return 1; // no address type this comes 1st
+                return (thisAddress.AddressType == null).CompareTo(thatAddress.AddressType == null);
 
             // Sorts by address type code, ignoring case, then by start date. Sorting therefore
             // groups the addresses of one type in start order.

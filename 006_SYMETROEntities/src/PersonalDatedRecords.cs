@@ -186,8 +186,8 @@ namespace SYMETRO.Entities
             foreach (PersonalDatedRecord record in this)
             {
                 // The window test is strict on both sides, so a record that only touches the
-                // window's edge is not included.
-                if (record.StartDate < endDate && record.EndDate > startDate)
+                // window's edge is not included; an open end runs to Cache.DBMaxDate.
+                if (record.StartDate < endDate && PersonalDatedRecord.GetEndDate(record.EndDateAttribute) > startDate)
                 {
                     records.Add(record);
                 }
@@ -253,6 +253,7 @@ namespace SYMETRO.Entities
                         }
 
                         if (record.StartDate > detail.StartDate && 
+                            record.StartDate <= PersonalDatedRecord.GetEndDate(detail.EndDateAttribute) &&
                             PersonalDatedRecord.GetEndDate(record.EndDateAttribute) >= 
                                 PersonalDatedRecord.GetEndDate(detail.EndDateAttribute))
                         {

@@ -412,9 +412,9 @@ namespace SYMETRO.Entities
                         for (int idx2 = idx1 + 1; result && idx2 < Value.Count; idx2++)
                         {
                             Sibling sibling2 = Value[idx2] as Sibling;
-                            // A deleted sibling2 is still compared here, so a deleted entry and a
-                            // live entry with the same person are reported as duplicates.
-                            if (sibling2 != null && sibling1.HasSameSiblingPerson(sibling2))
+                            // Deleted siblings are skipped here too, so a person removed and added
+                            // again is not a duplicate.
+                            if (sibling2 != null && sibling2.Status != SiblingStatus.Deleted && sibling1.HasSameSiblingPerson(sibling2))
                             {
                                 result = false;
                                 ValidationErrors.Add(new ValidationError("Same sibling  is found more than once", "Siblings", sibling2));

@@ -700,6 +700,13 @@ namespace SYMETRO.Entities
 			}
 		}
 
+		public void ClearChangeFlags()
+		{
+			foreach(Telephone telephone in this.Value){
+				telephone.ClearChangeFlags();
+			}
+		}
+
 		/// <summary>
 		/// Unlike Valid, this gathers every error and checks each lookup for null before counting.
 		/// </summary>
@@ -749,11 +756,13 @@ namespace SYMETRO.Entities
 				Telephone main = this.Value[i] as Telephone;
                 if(main != null && main.State != TelephoneState.Deleted)
 				{
+					// Each live main is paired with the first later live main on its device.
+					ok = true;
 					int j = i + 1;
 					while( ok && j < this.Value.Count)
 					{
 						Telephone secondary = this.Value[j++] as Telephone;
-						if(secondary != null && secondary.Main.Code == TELEPHONE_IS_MAIN && main.Main.Code == secondary.Main.Code &&
+						if(secondary != null && secondary.State != TelephoneState.Deleted && secondary.Main.Code == TELEPHONE_IS_MAIN && main.Main.Code == secondary.Main.Code &&
 							main.Device.ID == secondary.Device.ID)
 						{
 							secondary.SetMain();
