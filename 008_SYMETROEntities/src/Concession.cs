@@ -1,7 +1,6 @@
 using System.Data;
 using SYMETRO.EntityCommon;
 using SYMETRO.AttributeCommon;
-using SYMETRO.Cache;
 
 namespace SYMETRO.Entities
 {

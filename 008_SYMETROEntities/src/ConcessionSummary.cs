@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using SYMETRO.EntityCommon;
 using SYMETRO.AttributeCommon;
-using SYMETRO.Cache;
 
 namespace SYMETRO.Entities
 {

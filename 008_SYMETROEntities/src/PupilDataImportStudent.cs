@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using SYMETRO.AttributeCommon;
 using SYMETRO.EntityCommon;
-using SYMETRO.Cache;
 
 namespace SYMETRO.Entities
 {

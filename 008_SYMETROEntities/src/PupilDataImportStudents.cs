@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SYMETRO.Cache;
 using SYMETRO.EntityCommon;
 using SYMETRO.AttributeCommon;
 using System.Data;

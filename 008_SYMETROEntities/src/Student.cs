@@ -5,9 +5,7 @@ namespace SYMETRO.Entities
     using System.Linq;
     using System.Text.RegularExpressions;
     using Agencies;
-    using Cache;
     using Groups;
-    using InformationDomainEnum = AttributesUpdateCheck.InformationDomainEnum;
 
     /// <summary>
     /// student

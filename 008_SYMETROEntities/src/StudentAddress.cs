@@ -6,8 +6,6 @@ namespace SYMETRO.Entities
   // *****************************
   // SECTION: Student Addrress
   // *****************************
-  [Serializable]
-  public enum StudentAddressStatus {NoSend, SendToSchool, Deleted};
 
 	/// <summary>
 	/// One address record for a single pupil. Values live in attribute objects so change flags and

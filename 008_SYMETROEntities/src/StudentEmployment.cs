@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 
-using Cache;
 
 namespace SYMETRO.Entities
 {
@@ -15,8 +14,8 @@ namespace SYMETRO.Entities
 
 		public EntityAttribute P16EmploymentTypeAttribute = new EntityAttribute(InformationDomainEnum.INF_STUDENT_PERSONAL_ASSIGN, new AbstractCollectionReference(LookupCache.GetP16EmploymentTypes));
 		public readonly IntegerAttribute IdAttribute = new IntegerAttribute(InformationDomainEnum.INF_STUDENT_EMPLOYMENT);
-		public readonly DateAttribute StartDateAttribute = new DateAttribute(Cache.Cache.DBMinDate, Cache.Cache.DBMaxDate, InformationDomainEnum.INF_STUDENT_EMPLOYMENT);
-		public readonly DateAttribute EndDateAttribute = new DateAttribute(Cache.Cache.DBMinDate, Cache.Cache.DBMaxDate, InformationDomainEnum.INF_STUDENT_EMPLOYMENT);
+		public readonly DateAttribute StartDateAttribute = new DateAttribute(Cache.DBMinDate, Cache.DBMaxDate, InformationDomainEnum.INF_STUDENT_EMPLOYMENT);
+		public readonly DateAttribute EndDateAttribute = new DateAttribute(Cache.DBMinDate, Cache.DBMaxDate, InformationDomainEnum.INF_STUDENT_EMPLOYMENT);
 		public readonly IntegerAttribute HoursAttribute = new IntegerAttribute(0, 99);
 		public readonly StringAttribute NotesAttribute = new StringAttribute(0, 1024);
 
@@ -160,7 +159,7 @@ namespace SYMETRO.Entities
 			// accepted.
 			if(!StartDateAttribute.IsNull && !EndDateAttribute.IsNull && StartDateAttribute.Value > EndDateAttribute.Value)
 			{
-				EndDateAttribute.ValidationFailureDescription = Cache.Cache.UserInterfaceLabel(ERROR_MSG_END_DATE);
+				EndDateAttribute.ValidationFailureDescription = Cache.UserInterfaceLabel(ERROR_MSG_END_DATE);
 				return false;
 			}
 			return true;

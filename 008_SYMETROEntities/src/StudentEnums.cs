@@ -281,7 +281,7 @@ namespace SYMETRO.Entities
     public enum UPNEnum
     {
         None = 0,
-        Permanent = 1,
-        Temporary = 2
+        UPN = 1,
+        TemporaryUPN = 2
     }
 }
