@@ -146,8 +146,8 @@ namespace SYMETRO.Processes
         IDbCommand command = base.createDatabaseCommandFromAttribute();
         command.CommandType = CommandType.StoredProcedure;
         // Academic year as start year and two-digit next year, e.g. a year starting 2019 gives
-        // "2019/20"; the modulo makes 2099 give "2099/0".
-        DatabaseCommandCreator.addCommandParameter(command, "@academic_year", string.Format("{0}/{1}", SelectedAcademicYear.EventStart.Year, (SelectedAcademicYear.EventStart.Year + 1) % 100));
+        // "2019/20", 2008 gives "2008/09" and 2099 gives "2099/00".
+        DatabaseCommandCreator.addCommandParameter(command, "@academic_year", string.Format("{0}/{1:00}", SelectedAcademicYear.EventStart.Year, (SelectedAcademicYear.EventStart.Year + 1) % 100));
         DatabaseCommandCreator.addCommandParameter(command, "@student_xml", studentXmlParameter());
         DatabaseCommandCreator.addCommandParameter(command, "@data_domain_xml", domainXmlParameter());
         DatabaseCommandCreator.addCommandParameter(command, "@user_id", Cache.CurrentUser.UserID);
@@ -262,15 +262,12 @@ namespace SYMETRO.Processes
       return i;
     }
 
-    /// <summary>
-    /// Despite the name, these counts cover every loaded pupil, not just the selected ones.
-    /// </summary>
     public int SelectedStudentWithDinnerMoneyCount()
     {
       var i = 0;
       foreach (var p in Students)
       {
-        if (p.EverDinnerMoney == "Yes")
+        if (p.Selected && p.EverDinnerMoney == "Yes")
           i++;
       }
       return i;
@@ -281,7 +278,7 @@ namespace SYMETRO.Processes
       var i = 0;
       foreach (var p in Students)
       {
-        if (p.EverInCare == "Yes")
+        if (p.Selected && p.EverInCare == "Yes")
           i++;
       }
       return i;
@@ -292,7 +289,7 @@ namespace SYMETRO.Processes
       var i = 0;
       foreach (var p in Students)
       {
-        if (p.EverSEN == "Yes")
+        if (p.Selected && p.EverSEN == "Yes")
           i++;
       }
       return i;
@@ -303,7 +300,7 @@ namespace SYMETRO.Processes
       var i = 0;
       foreach (var p in Students)
       {
-        if (p.OutstandingFees == "Yes")
+        if (p.Selected && p.OutstandingFees == "Yes")
           i++;
       }
       return i;
