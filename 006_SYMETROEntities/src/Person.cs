@@ -189,8 +189,8 @@ namespace SYMETRO.Entities
             SqlBinding.BindAttribute(basicRow, "MiddleName", middleName);
             SqlBinding.BindAttribute(basicRow, "ChosenName", chosenName);
             SqlBinding.BindAttribute(basicRow, "LegalSurname", legalSurname);
-            // Gender and pronoun fall back to the "Unknown" lookup item when the column gives no
-            // value.
+            // Gender and pronoun fall back to the "Unknown" lookup item when the column names an
+            // item the lookup lacks.
             SqlBinding.BindAttribute(basicRow, "Gender", gender, LookupCache.Genders.ItemByDescription("Unknown"));
             SqlBinding.BindAttribute(basicRow, "PronounID", pronoun, LookupCache.Pronouns.ItemByDescription("Unknown"));
             SqlBinding.BindAttribute(basicRow, "TitleID", title);

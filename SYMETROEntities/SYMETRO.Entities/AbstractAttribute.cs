@@ -195,7 +195,8 @@ namespace SYMETRO.Entities
 
 		/// <summary>
 		/// The attributes of an object: an attribute itself, what IGetAttributes gives, the items of a
-		/// list, or else the attribute fields of the object and its base classes.
+		/// list, or else the attribute fields of the object and its base classes (also for an entity that
+		/// is itself an attribute and holds attributes of its own).
 		/// </summary>
 		public static IEnumerable<AbstractAttribute> AttributesOf(object o)
 		{
@@ -203,7 +204,7 @@ namespace SYMETRO.Entities
 				yield break;
 			AbstractAttribute attribute = o as AbstractAttribute;
 			EntityDataSetMapper.IGetAttributes getAttributes = o as EntityDataSetMapper.IGetAttributes;
-			if (attribute != null)
+			if (attribute != null && AttributeFields(o.GetType()).Count == 0)
 			{
 				yield return attribute;
 				if (attribute is ListAttribute)
@@ -216,7 +217,7 @@ namespace SYMETRO.Entities
 				foreach (AbstractAttribute a in getAttributes.Attributes())
 					yield return a;
 			}
-			else if (o is IEnumerable && !(o is string))
+			else if (o is IEnumerable && !(o is string) && attribute == null)
 			{
 				foreach (object item in (IEnumerable)o)
 					foreach (AbstractAttribute a in AttributesOf(item))

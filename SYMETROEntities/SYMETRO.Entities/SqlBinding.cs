@@ -42,13 +42,12 @@ namespace SYMETRO.Entities
 				BindAttribute(row, column, attribute);
 		}
 
-		/// <summary>An entity that the collection lacks, or a missing or null column, gives the fallback entity.</summary>
+		/// <summary>A value that names no entity of the collection gives the fallback entity.</summary>
 		public static void BindAttribute(DataRow row, string column, EntityAttribute attribute, IIDCodeDescriptionEntity fallback)
 		{
-			IIDCodeDescriptionEntity entity = null;
-			if (!missing(row, column) && row[column] != DBNull.Value)
-				entity = attribute.Find(row[column]);
-			attribute.Value = entity ?? fallback;
+			BindAttribute(row, column, attribute);
+			if (!missing(row, column) && row[column] != DBNull.Value && attribute.Value == null)
+				attribute.Value = fallback;
 		}
 
 		/// <summary>A DBNull gives nullValue, a missing column gives missingValue.</summary>

@@ -24,7 +24,7 @@ namespace SYMETRO.Tests.Persons
             Load();
             DateTime birth = DateTime.Today.AddYears(-14).AddMonths(3);
             Person person = new Person(Tables.Make("ID, Surname, Forename, MiddleName, ChosenName, LegalSurname, Gender, PronounID, TitleID, Role, DOB, BloodGroup",
-                Tables.Row(5, "Lee", "Ann", "Jo", "Annie", "Moss", "F", DBNull.Value, 61, 5, birth, 52)).Rows[0]);
+                Tables.Row(5, "Lee", "Ann", "Jo", "Annie", "Moss", "F", 99, 61, 5, birth, 52)).Rows[0]);
 
             Assert.Equal("Mrs Ann Jo Moss", person.LegalFullName);
             Assert.Equal("Mrs Annie Lee", person.ChosenFullName);
