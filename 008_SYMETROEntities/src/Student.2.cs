@@ -75,7 +75,7 @@ namespace SYMETRO.Entities
         public AgentSummaryCollection LinkedDoctors
         {
             get { return this.linkedDoctors; }
-            set { this.linkedDoctors = value; }
+            set { this.linkedDoctors = value; doctorHasChanged = true; }
         }
 		
 		public EntityCollectionAttribute DietaryNeedsAttribute
@@ -855,7 +855,7 @@ namespace SYMETRO.Entities
 			StudentMedicalEvents studentMedicalEvents = new StudentMedicalEvents();
 			foreach (StudentMedicalEvent studentMediEvents in this.Value)
 			{
-				if(studentMediEvents.EventTypeDescriptionAttribute == medicalevent.EventTypeDescriptionAttribute)
+				if(studentMediEvents.EventTypeDescription == medicalevent.EventTypeDescription)
 				{
 					studentMedicalEvents.Add(studentMediEvents);
 				}

@@ -775,16 +775,7 @@ namespace SYMETRO.Entities
             // The exams licence is read once, when the object is built. A setting that changes
             // later does not affect this object.
             ExamsOrganiserLicence = Cache.Settings.ContainsKey("ExamsOrganiserLicensed") && Cache.Settings["ExamsOrganiserLicensed"] == "T";
-            // Every sub-entity is created before ClearChangeFlags and Changed are called. Both
-            // methods call into these objects without null checks, so they must exist first.
-            createEmptyRegistrationDetails();
-            createEmptyCulturalDetails();
-            createEmptyMedicalDetails();
-            createEmptyAdditionalInformation();
-            createEmptySchoolHistoryDetails();
-            createEmptyFamilyDetails();
-            createEmptyPreviousNames();
-            createEmptyParentalConsents();
+            createEmptySubEntities();
             initialiseAttributes();
             // Required flags and validation delegates are set after the attributes are
             // initialised. ClearChangeFlags runs between them so that the setup values do not
@@ -800,9 +791,7 @@ namespace SYMETRO.Entities
         public Student(Person p)
             : base(p)
         {
-            // These constructors do not create the sub-entities. ClearChangeFlags calls into
-            // regDetails, culturalDetails and the others, so they must already exist by other
-            // means.
+            createEmptySubEntities();
             initialiseAttributes();
             makeFieldsMandatory();
             ClearChangeFlags();
@@ -813,6 +802,7 @@ namespace SYMETRO.Entities
         public Student(int id)
             : base(id)
         {
+            createEmptySubEntities();
             initialiseAttributes();
             makeFieldsMandatory();
             ClearChangeFlags();
@@ -820,6 +810,20 @@ namespace SYMETRO.Entities
             initialiseRegistrationDetails();
             initialiseCulturalDetails();
             initialiseFamilyDetails();
+        }
+
+        private void createEmptySubEntities()
+        {
+            // Every sub-entity is created before ClearChangeFlags and Changed are called. Both
+            // methods call into these objects without null checks, so they must exist first.
+            createEmptyRegistrationDetails();
+            createEmptyCulturalDetails();
+            createEmptyMedicalDetails();
+            createEmptyAdditionalInformation();
+            createEmptySchoolHistoryDetails();
+            createEmptyFamilyDetails();
+            createEmptyPreviousNames();
+            createEmptyParentalConsents();
         }
 
         private void initialiseAttributes()
@@ -1043,11 +1047,13 @@ namespace SYMETRO.Entities
 
             medicalDetails.StudentSummary.Assign(this);
 
-            additionalInformation = new StudentAdditionalInformation(tabs)
+            additionalInformation = new StudentAdditionalInformation
             {
                 EffectiveDate = effectiveDate,
                 PersonID = this.PersonID
             };
+            // Loaded after PersonID is set, so the members and records it builds carry it.
+            additionalInformation.Populate(tabs);
 
             additionalInformation.StudentSummary.Assign(this);
 
@@ -1359,12 +1365,11 @@ namespace SYMETRO.Entities
             string message = Cache.UserInterfaceLabel("Date of Leaving should be after Date of Admission");
             bool blnValid = true;
 
-            // An admission on or before the date of birth fails. The message is stored on the
-            // leaving-date attribute, not the admission attribute.
+            // An admission on or before the date of birth fails.
             if (!dateOfAdmission.IsNull && !dateOfBirth.IsNull && this.DateOfAdmission <= this.DateOfBirth)
             {
-                DateOfLeavingAttribute.ValidationFailureDescription = "Date of Admission must be after Date of Birth";
-                ValidationErrors.Add(new ValidationError(DateOfLeavingAttribute.ValidationFailureDescription, "", null));
+                dateOfAdmission.ValidationFailureDescription = "Date of Admission must be after Date of Birth";
+                ValidationErrors.Add(new ValidationError(dateOfAdmission.ValidationFailureDescription, "", null));
                 blnValid = false;
             }
             if (!dateOfAdmission.IsNull && !DateOfLeavingAttribute.IsNull)
@@ -1601,12 +1606,12 @@ namespace SYMETRO.Entities
             string message = Cache.UserInterfaceLabel("Invalid ULN");
             bool valid = true;
             // An empty ULN is allowed. Otherwise the ULN must be exactly 10 characters and contain
-            // no letter matched by the class. The failure message is built but never attached to
-            // the attribute.
+            // no letter.
             if (ULN != "")
             {
-                if (Regex.IsMatch(ULN, @"([a-hj-np-rt-z])", RegexOptions.IgnoreCase) || ULN.Length!=10)
+                if (Regex.IsMatch(ULN, @"([a-z])", RegexOptions.IgnoreCase) || ULN.Length!=10)
                 {
+                    uln.ValidationFailureDescription = message;
                     valid = false;
                 }
             }
@@ -2918,6 +2923,7 @@ namespace SYMETRO.Entities
             // clearing any change flags and read only properties
             studentContacts = familyDetails.StudentContacts;
             studentContacts.ClearChangeFlag();
+            siblings = familyDetails.Siblings;
 
             mailingPoint.Value = familyDetails.MailingPoint;
             mailingPoint.ClearChangeFlag();

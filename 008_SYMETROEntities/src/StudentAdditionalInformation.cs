@@ -214,10 +214,15 @@ namespace SYMETRO.Entities
 		const int TABLE_SERVICE_CHILDREN_CONCERN = 56;
 
 		/// <summary>
-		/// Copies the values and references held by this record
-		/// into <paramref>copyThis</paramref>.
+		/// Copies the values and references held by <paramref>copyThis</paramref>
+		/// into this record.
 		/// </summary>
 		public virtual void Assign(StudentAdditionalInformation copyThis)
+		{
+			copyThis.copyTo(this);
+		}
+
+		private void copyTo(StudentAdditionalInformation copyThis)
 		{
 
 			copyThis.ConnexionsAssent = this.ConnexionsAssent;
@@ -606,11 +611,11 @@ namespace SYMETRO.Entities
 			}
 		}
 		
-		public Yssa Yssa
+		public ConnexionsAssent Yssa
 		{
 			get  
 			{ 
-				return yssa.Value as Yssa;
+				return yssa.Value as ConnexionsAssent;
 			}
 			set
 			{ 
@@ -847,9 +852,14 @@ namespace SYMETRO.Entities
 		/// </summary>
 		public virtual void ClearChangeFlags()
 		{
-			// The simple attributes and the tracked collections are reset. The saved counts are
-			// not reset, so an add or remove made since loading still shows up in Changed.
+			// The simple attributes, the tracked collections and the saved counts are reset.
 			AbstractAttribute.ClearChangeFlags(this);
+			freeMealDetails.ClearChangedFlags();
+			freeSchoolMilkDetails.ClearChangedFlags();
+			freeSchoolTransport.ClearChangedFlags();
+			inCareCount = inCareDetails.Count;
+			freeMealCount = freeMealDetails.Count;
+			freeMilkCount = freeSchoolMilkDetails.Count;
 
 			inCareDetails.ClearChangedFlags();
 			childProtectionRecords.ClearChangedFlags();
@@ -923,7 +933,7 @@ namespace SYMETRO.Entities
 		{
 			// Compares each linked agent with every later one in the list. Items that are not
 			// AgentLinkedStudent are skipped. When a later entry is not expired and HasSameAgent
-			// returns false for it, one error is added against that later entry. The search then
+			// returns true for it, one error is added against that later entry. The search then
 			// stops, so at most one error is ever reported.
 			bool valid = true;
 
@@ -940,7 +950,7 @@ namespace SYMETRO.Entities
 							AgentLinkedStudent second = LinkedAgents.Value[inner] as AgentLinkedStudent;
 							if (second != null)
 							{
-                                if (second.Status != AgencyStatus.Expired && !first.HasSameAgent(second))
+                                if (second.Status != AgencyStatus.Expired && first.HasSameAgent(second))
 								{
 									valid = false;
 									//No error has been thrown previously

@@ -12,12 +12,13 @@ namespace SYMETRO.Entities
   {
     #region Table_Indexes
     /// <summary>
-    /// The table indexes skip 0, 5 and 6, so the data set must hold at least 8 tables.
+    /// The table indexes skip 0 and 5, so the data set must hold at least 8 tables.
     /// </summary>
     private const int TABLE_BASE_GROUPS_TYPES  = 1;
     private const int TABLE_BASE_GROUPS        = 2;
     private const int TABLE_GROUP_SETS         = 3;
     private const int TABLE_GROUPS_IN_GROUP_SET = 4;
+    private const int TABLE_YEAR_REG_LINK      = 6;
     private const int TABLE_ACC_YEARS          = 7;
     #endregion
 
@@ -181,6 +182,7 @@ namespace SYMETRO.Entities
     {
       baseGroupTypesCollection = new BaseGroupTypes(dataSet.Tables[TABLE_BASE_GROUPS_TYPES]);
       baseGroupsCollection = new BaseGroups(dataSet.Tables[TABLE_BASE_GROUPS], baseGroupTypesCollection);
+      baseGroupRelationships = new BaseGroupRelationships(dataSet.Tables[TABLE_YEAR_REG_LINK], baseGroupsCollection);
       groupSetCollection =
           new GroupSets(dataSet.Tables[TABLE_GROUP_SETS], baseGroupsCollection, baseGroupTypesCollection);
       // Sorted before groups are linked to sets.

@@ -771,7 +771,6 @@ namespace SYMETRO.Entities
 				{
 					range = new StudentOnRollRange(Cache.DBMinDate, newDol);
 					OnRollRanges.Add(range);
-					return;
 				}
 				range.EndDateAttribute.Value = newDol;
 				OnRollRanges.CalculateMinMaxDOADOL();
@@ -945,7 +944,7 @@ namespace SYMETRO.Entities
         private bool validateNEWBES()
 		{
 			// validate Date of Entry NEWBES, cannot be null if prevEducatedNEWBES is Yes
-			if (this.PrevEducatedNEWBES == dateOfEntryNEWBES.IsNull)
+			if (this.PrevEducatedNEWBES && dateOfEntryNEWBES.IsNull)
 			{
 				this.validationErrors.Add(new ValidationError(Cache.UserInterfaceLabel("The Date of Entry NEWBES should have a value if the student has been previously educated in a NEWBES"), "", null));
 				return false;
