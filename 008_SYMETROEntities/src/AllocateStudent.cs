@@ -171,12 +171,10 @@ namespace SYMETRO.Entities
 			this.Assign(allocateStudent);
 		}
 		
-		/// <summary>
-		/// This constructor does not call initialiseAttributes, so names, gender and year group
-		/// stay editable and the group bindings keep their default reading mode.
-		/// </summary>
 		public AllocateStudent(PersonSummary personSummary) : base(personSummary)
-		{ }
+		{
+			this.initialiseAttributes();
+		}
 
 
 		#endregion

@@ -25,7 +25,7 @@ namespace SYMETRO.Entities
 		public void Add(StudentSummary aStudent)
 		{
 			if(!Contains(aStudent))
-				base.Add(aStudent);
+				base.Add(new AllocateStudent(aStudent));
 		}
 		
 		/// <summary>

@@ -76,7 +76,7 @@ namespace SYMETRO.Entities
 
 			foreach (CTFAttendanceHistory attendanceHistory in Value)
 			{
-				valid = valid && attendanceHistory.Valid();
+				valid = attendanceHistory.Valid() && valid;
 				errors.Add(attendanceHistory.ValidationErrors);
 			}
 

@@ -432,15 +432,13 @@ namespace SYMETRO.Entities
         public readonly StringAttribute ChangedFromAttribute = new StringAttribute(InformationDomainEnum.StudentUnderReview);
         public readonly StringAttribute ChangedToAttribute = new StringAttribute(InformationDomainEnum.StudentUnderReview);
         /// <summary>
-        /// The latest date allowed is Today, fixed when the entry is built. An entry that is kept
-        /// past midnight still checks against the earlier day.
+        /// The latest date allowed is today, renewed by each Valid().
         /// </summary>
         public readonly DateAttribute DateOfChangeAttribute = new DateAttribute(Cache.DBMinDate, System.DateTime.Today, InformationDomainEnum.StudentUnderReview);
         public readonly StringAttribute NotesAttribute = new StringAttribute(0, 1000, InformationDomainEnum.StudentUnderReview);
         public readonly StringAttribute ModifiedByAttribute = new StringAttribute(0, 200, InformationDomainEnum.StudentUnderReview);
         /// <summary>
-        /// The upper bound is Today at midnight. A time recorded later that day is beyond the
-        /// bound, if the bound is compared with the time included.
+        /// The latest time allowed is the end of today, renewed by each Valid().
         /// </summary>
         public readonly DateTimeAttribute ModifiedOnAttribute = new DateTimeAttribute(Cache.DBMinDate, System.DateTime.Today, InformationDomainEnum.StudentUnderReview);
 
@@ -490,6 +488,8 @@ namespace SYMETRO.Entities
 
         public bool Valid()
         {
+            DateOfChangeAttribute.MaxValue = System.DateTime.Today;
+            ModifiedOnAttribute.MaxValue = System.DateTime.Today.AddDays(1).AddTicks(-1);
             return AbstractAttribute.Valid(this);
         }
 

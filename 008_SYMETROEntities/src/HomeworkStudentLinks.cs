@@ -99,11 +99,11 @@ namespace SYMETRO.Entities
 		}
 
         /// <summary>
-        /// Only the items' flags and the removed list are cleared here. The list's own base flag is
-        /// left as it is.
+        /// Clears the list's own flag, the items' flags and the removed list.
         /// </summary>
         public override void ClearChangeFlag()
         {
+            base.ClearChangeFlag();
             foreach (HomeworkStudentLink student in this.Value)
                 student.ClearChangeFlag();
 
@@ -136,8 +136,7 @@ namespace SYMETRO.Entities
             foreach (HomeworkStudentLink student in this.Value)
                 student.UndoChanges();
 
-            // The base method is called directly because the override above clears only the item
-            // flags and the removed list.
+            // Only the list's own flag is left to clear; the items were reset by their UndoChanges.
             base.ClearChangeFlag();
         }
 

@@ -59,7 +59,7 @@ namespace SYMETRO.Entities
 		/// No plans are loaded on this path, so the collection stays empty.
 		/// </summary>
 		public InCareMembership(DataRow row, Entities.GroupManagement.BaseGroup baseGroup)
-			: base(row, baseGroup) {}
+			: this(InformationDomainEnum.Default, row, baseGroup) {}
 
 		public InCareMembership(InformationDomainEnum informationDomain, DataRow row, Entities.GroupManagement.BaseGroup baseGroup)
 			: base(informationDomain, row, baseGroup)
@@ -74,9 +74,9 @@ namespace SYMETRO.Entities
 		 {
 			get {return livingArrangement;}
 		}
-		public LivingArrangement LivingArrangement
+		public SourceofLivingArrangement LivingArrangement
 		{
-			get {return livingArrangement.Value as LivingArrangement;}
+			get {return livingArrangement.Value as SourceofLivingArrangement;}
 			set {livingArrangement.Value = value;}
 		}
 		public PersonalEducationPlans PersonalEducationPlans

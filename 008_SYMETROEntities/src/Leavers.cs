@@ -123,12 +123,11 @@ namespace SYMETRO.Entities
 		
 		#region Methods
 		/// <summary>
-		/// Only the individual leaver entries are checked. This object's own attributes, such as
-		/// the leaving date, do not count. The result stays false when there are no leavers.
+		/// This object's own attributes, such as the leaving date, and the leaver entries are checked.
 		/// </summary>
 		public bool Changed() 
 		{
-			bool ret = false;
+			bool ret = AbstractAttribute.Changed(new AttributesCollection(this));
 			foreach (StudentLeaver sl in StudLeavers)
 				ret = ret || sl.Changed();
 			return ret;

@@ -524,9 +524,8 @@ namespace SYMETRO.Entities
         /// <param name="deleted">Whether the concession link is marked as deleted.</param>
         public void GenerateConcessionDataInXML(DatabaseXMLParameter xmlParameter, bool deleted)
         {
-            // The array has 12 slots but only 0–9 are filled; the 10 filled slots match the 10
-            // names in GetConcessionColumnNamesForXML.
-            object[] dataValues = new object[12];
+            // The 10 slots match the 10 names in GetConcessionColumnNamesForXML.
+            object[] dataValues = new object[10];
             dataValues[0] = ConcessionLinkIdAttribute;
             dataValues[1] = PersonIdAttribute;
             dataValues[2] = ConcessionAttribute;

@@ -92,7 +92,7 @@ namespace SYMETRO.Entities
         public void Remove(LinkedConcession item) 
         {
             // Unsaved items (negative ids) are simply dropped because there is nothing to delete
-            // in the database. Removing the same saved id twice makes Hashtable.Add throw.
+            // in the database. Removing the same item twice makes Hashtable.Add throw.
             if (item.ConcessionLinkId > idBase) 
             {
                 removedList.Add(item.ConcessionLinkId, item);
@@ -166,6 +166,7 @@ namespace SYMETRO.Entities
         public virtual void Load(DataTable table) 
         {
             Clear();
+            removedList.Clear();
             foreach (DataRow row in table.Rows)
             {
                 Add(new LinkedConcession(row));

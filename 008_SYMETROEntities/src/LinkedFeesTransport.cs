@@ -265,8 +265,7 @@ namespace SYMETRO.Entities
 					this.StartDateAttribute,
 					this.EndDateAttribute,
 					this.CommentsAttribute,
-					"F",
-					null);
+					"F");
 			}
 			else
 			{
@@ -275,8 +274,7 @@ namespace SYMETRO.Entities
 					this.StartDateAttribute,
 					this.EndDateAttribute,
 					this.CommentsAttribute,
-					"T",
-					null);
+					"T");
 			}
 		}
 

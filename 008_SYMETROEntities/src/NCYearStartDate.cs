@@ -97,9 +97,9 @@ namespace SYMETRO.Entities
             
             DateTime dateToUse;
 
-            // In a leap year a March start goes back two days, so 1 March gives 28 February; in
+            // In a leap year a 1 March start goes back two days, so 1 March gives 28 February; in
             // other years going back one day gives 28 February too.
-            if (DateTime.IsLeapYear(DateTime.Now.Year) && (Month == 3))
+            if (DateTime.IsLeapYear(DateTime.Now.Year) && (Month == 3) && (Day == 1))
             {
                 dateToUse = tempDate.AddDays(-2); 
             }

@@ -12,16 +12,13 @@ namespace SYMETRO.Entities
 	{
 		#region Data Elements
 
-		/// <summary>
-		/// Ids are held in a 1 to 4 range attribute; values outside that range affect Valid().
-		/// </summary>
-		private IntegerAttribute	parentGroupId	= new IntegerAttribute(1,4, InformationDomainEnum.None);
-		private IntegerAttribute	groupId			= new IntegerAttribute(1,4, InformationDomainEnum.None);
+		private IntegerAttribute	parentGroupId	= new IntegerAttribute(InformationDomainEnum.None);
+		private IntegerAttribute	groupId			= new IntegerAttribute(InformationDomainEnum.None);
 		private StringAttribute		groupName		= new StringAttribute(1,100, InformationDomainEnum.None);
 		private PupilDataImportGroups	subGroups		= new PupilDataImportGroups();
 		private BoolAttribute		selected		= new BoolAttribute(InformationDomainEnum.None);
 		private BoolAttribute		exclude			= new BoolAttribute(InformationDomainEnum.None);
-		private IntegerAttribute	personId		= new IntegerAttribute(1,4, InformationDomainEnum.None);
+		private IntegerAttribute	personId		= new IntegerAttribute(InformationDomainEnum.None);
 		private StringAttribute		groupCode		= new StringAttribute(1,32, InformationDomainEnum.None);
 		private StringAttribute		groupTypeCode	= new StringAttribute(0,32, InformationDomainEnum.None);
 		private PupilDataImportGroup parentGroup		= null;
@@ -259,7 +256,7 @@ namespace SYMETRO.Entities
 			if (!this.Selected) return;
 
 			//'selected' should always be true at this point
-			xmlParameter.AppendData(groupId, exclude.Value, parentGroupId);
+			xmlParameter.AppendData(groupId, exclude.Value, parentGroupId, groupTypeCode, groupCode);
 		}
 
         public void BuildSelectedGroupWithTypeXML(DatabaseXMLParameter xmlParameter)

@@ -217,7 +217,6 @@ namespace SYMETRO.Entities
             {
                 pupilDataImportGroup.BuildSelectedGroupXML(xmlParameter);
             }
-            // The column names must line up with the three values BuildSelectedGroupXML appends.
             return xmlParameter.XMLContent(PupilDataImportGroup.GetSaveXMLColumnNames());
         }
 

@@ -17,8 +17,7 @@ namespace SYMETRO.Entities
     {
 
         /// <summary>
-        /// Chooses the name order of the combined name column; it sets the XML column name and
-        /// relaxes the name check in phone and email matching.
+        /// Chooses the name order of the combined name column; it sets the XML column name.
         /// </summary>
         private bool isSurnameForename = false;
         [DataDictionaryAttribute("")]
@@ -182,7 +181,7 @@ namespace SYMETRO.Entities
 
                 // Without a combined name column, separate forename and surname columns are both
                 // needed before names can be compared.
-                if (isSurnameForename == false && (displayForename.Value == false || displaySurname.Value == false))
+                if (displaySurnameForename.Value == false && (displayForename.Value == false || displaySurname.Value == false))
                 {
                     return -1;
                 }
@@ -194,9 +193,7 @@ namespace SYMETRO.Entities
                     {
                         if (!(String.IsNullOrEmpty(instance.SurnameForename)))
                         {
-                            // Unlike every other comparison, this combined name check is
-                            // case-sensitive.
-                            if (item.SurnameForename == instance.SurnameForename)
+                            if (item.SurnameForename.ToLower() == instance.SurnameForename.ToLower())
                             {
                                 return List.IndexOf(item);
                             }

@@ -133,13 +133,13 @@ namespace SYMETRO.Entities
       /// </summary>
       public PupilPremium Clone()
       {
-         // The parameterless constructor is used, so setAttributes does not run for the copy.
          PupilPremium copy = new PupilPremium();
          copy.IdAttribute.Assign(this.IdAttribute);
          copy.AcadYearAttribute.Assign(this.AcadYearAttribute);
          copy.AcadYearDescriptionAttribute.Assign(this.AcadYearDescriptionAttribute);
          copy.EligibleAttribute.Assign(this.EligibleAttribute);
          copy.NotesAttribute.Assign(this.NotesAttribute);
+         copy.setAttributes();
          return copy;
       }
 

@@ -431,6 +431,7 @@ namespace SYMETRO.Entities
             /// </summary>
             public PupilPremiumDetail()
             {
+                attributes = new AttributesCollection(this);
                 setAttributeDescriptions();
                 setAttributeDescriptions();
                 status = SYMETRO.Entities.DinnerMoney.StatusEnum.None;

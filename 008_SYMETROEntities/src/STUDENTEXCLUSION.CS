@@ -839,7 +839,7 @@ namespace SYMETRO.Entities {
 		private bool typeValidation()
 		{
       exclusionType.ValidationFailureDescription= "";
-      if(exclusionType==null)
+      if(ExclusionType==null)
       {
         exclusionType.ValidationFailureDescription= Cache.UserInterfaceLabel("Exclusion") + " Type is required";
         return false;
