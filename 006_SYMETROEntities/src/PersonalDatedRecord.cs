@@ -212,7 +212,7 @@ namespace SYMETRO.Entities
         /// Only the start and end dates are copied; the id and person id of this record stay as
         /// they are.
         /// </summary>
-        public void ApplyChanges(PersonalDatedRecord detail)
+        public virtual void ApplyChanges(PersonalDatedRecord detail)
         {
             if (!detail.startDate.IsNull)
             {

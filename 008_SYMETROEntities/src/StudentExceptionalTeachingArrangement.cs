@@ -90,7 +90,7 @@ namespace SYMETRO.Entities
         private DateAttribute expTechStartDate = new DateAttribute(Cache.DBMinDate, Cache.DBMaxDate, InformationDomainEnum.Student);
         private DateAttribute expTechEndDate = new DateAttribute(Cache.DBMinDate, Cache.DBMaxDate, InformationDomainEnum.Student);
         public StringAttribute description = new StringAttribute(0, 100, InformationDomainEnum.Student);
-        public EnumExpTechStatus status;
+        public EnumExpTechStatus status = EnumExpTechStatus.Unchanged;
 
         public StudentExceptionalTeachingArrangement()
         {
@@ -152,7 +152,7 @@ namespace SYMETRO.Entities
 
         /// <summary>
         /// expTechId is shared with the source, not copied, so setting the id on either object
-        /// changes both. Status is not copied, and the copy starts at the default value 0, Updated.
+        /// changes both. Status is not copied, and the copy starts Unchanged.
         /// </summary>
         public StudentExceptionalTeachingArrangement DeepCopyExceptionalTeachingArrangement()
         {

@@ -83,11 +83,11 @@ namespace SYMETRO.Entities
         }
 
         /// <summary>
-        /// Only reverses the current order and does not compare dates. The result is newest first
-        /// only if the items were already ascending by start date.
+        /// Sorts by start date, newest first.
         /// </summary>
         public void sort()
         {
+            ((ArrayList) this.Value).Sort(new ExcptTeachStartDateComparer());
             ((ArrayList) this.Value).Reverse();
         }
 

@@ -115,6 +115,7 @@ namespace SYMETRO.Entities
         public virtual void Load( DataTable table )
 		{   
             Clear();
+            removedList.Clear();
             foreach( DataRow row in table.Rows )
             {   Add( new StudentExclusion( row ) );  }
         }

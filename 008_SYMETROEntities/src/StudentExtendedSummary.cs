@@ -209,7 +209,7 @@ namespace SYMETRO.Entities
 		public void Add( StudentSummary aStudent )
 		{
 			if( !Contains( aStudent ) )
-				base.Add( aStudent );
+				base.Add( new StudentExtendedSummary( aStudent ) );
 		}
 
         /// <summary>

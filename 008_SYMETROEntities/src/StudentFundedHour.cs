@@ -275,10 +275,8 @@ namespace SYMETRO.Entities
 			// Accepted values are -1 or 0 to 99.99. Anything else below -1 or above 99.99 fails.
 			if(hours.Value >= 0 && hours.Value <= 99.99 )
 			{
-				// Caps the default string form of the double at five characters, which limits
-				// decimals by magnitude. For example 7.25 (4 chars) and 12.75 (5 chars) pass, but
-				// 12.755 (6 chars) fails even though it is inside the range.
-				if(hours.Value.ToString().Length > 5)
+				// At most two decimals: 7.25 and 12.75 pass, 1.125 and 12.755 fail.
+				if(Math.Round(hours.Value, 2) != hours.Value)
 					valid = false;
 			}
 			else  if (hours.Value!= -1)
@@ -672,9 +670,9 @@ namespace SYMETRO.Entities
 
             foreach (StudentFundedHour student in Value)
             {               
-                    student.GenerateSaveXML(sqlPara);
+                    student.GenerateStudentXML(sqlPara);
             }
-            return sqlPara.XMLContent(new string[]{"person_id"});
+            return sqlPara.XMLContent(new string[]{"person_id", "funded_hours", "hours_at_setting", "thirty_hour_code", "extended_funded_hours", "Disability_Access_Fund_Indicator"});
         }
 
 

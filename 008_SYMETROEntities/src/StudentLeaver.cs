@@ -174,8 +174,11 @@ namespace SYMETRO.Entities
       YearGroup= lvr.YearGroup;
       House= lvr.House;
       Gender= lvr.Gender;
+      MiddleName = lvr.MiddleName;
       AdmissionNumber= lvr.AdmissionNumber;
       HistoryID= lvr.HistoryID;
+      IntakeGroupID = lvr.IntakeGroupID;
+      AppStatusID = lvr.AppStatusID;
       
       // The admission attribute object itself is assigned, so both leavers hold the same instance.
       dateOfAdmission= lvr.dateOfAdmission;
@@ -183,6 +186,7 @@ namespace SYMETRO.Entities
       LeavingReason= lvr.LeavingReason;
       StudentTakingGapYear = lvr.StudentTakingGapYear;
       Destination= lvr.Destination;
+      learningAimReason.Value = lvr.learningAimReason.Value;
       GroundsForRemoval = lvr.GroundsForRemoval;
       DestinationDescription= lvr.DestinationDescription;
 
@@ -274,9 +278,8 @@ namespace SYMETRO.Entities
     }
     
     /// <summary>
-    /// Valid only when an admission date exists and the leaving date is empty or later than it. A
-    /// record with no admission date returns false but adds no error, so the caller gets an empty
-    /// error list.
+    /// Valid only when an admission date exists and the leaving date is empty or later than it;
+    /// an invalid record adds an error naming the pupil.
     /// </summary>
     public override bool Valid()
     {
@@ -287,10 +290,10 @@ namespace SYMETRO.Entities
       {
         // Leaving on the admission day itself is rejected; the date must be strictly later.
         valid = (this.DateOfLeavingAttribute.IsNull || this.DateOfLeaving> this.DateOfAdmission);
-        if (!valid) 
-        {
-          ValidationErrors.Add(new ValidationError(this.ChosenListName,"studentLeaver.Valid",this));
-        }
+      }
+      if (!valid) 
+      {
+        ValidationErrors.Add(new ValidationError(this.ChosenListName,"studentLeaver.Valid",this));
       }
 
       return valid;

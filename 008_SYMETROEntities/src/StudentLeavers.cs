@@ -30,14 +30,13 @@ namespace SYMETRO.Entities
     {
       if (!this.Contains(aStudent))
       {
-        base.Add(aStudent);
+        base.Add(new StudentLeaver(aStudent));
       }
     }
 
     /// <summary>
     /// Appends copies of leavers whose ID is not already present, with their change flags cleared
-    /// so they are not saved unless edited afterwards. Every item already here must be a
-    /// StudentLeaver or the cast throws.
+    /// so they are not saved unless edited afterwards.
     /// </summary>
     public void AppendLeavers(StudentLeavers leavers)
     {

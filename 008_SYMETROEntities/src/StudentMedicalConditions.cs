@@ -96,9 +96,9 @@ namespace SYMETRO.Entities
     #endregion List Manipulation
             
     /// <summary>
-    /// Item and duplicate checks run only when the base check passes. Deleted items are skipped as
-    /// the outer item of the duplicate scan but can still be matched as the inner one. The scan
-    /// stops at the first duplicate, so at most one such error is reported.
+    /// Item and duplicate checks run only when the base check passes. Deleted items are left out of
+    /// the duplicate scan. The scan stops at the first duplicate, so at most one such error is
+    /// reported.
     /// </summary>
     public override bool Valid()
     {
@@ -129,7 +129,7 @@ namespace SYMETRO.Entities
             while(valid==true && checkNextItemindex < Value.Count)
             {
               StudentMedicalCondition nextstudentmedicalcondition = Value[checkNextItemindex++] as StudentMedicalCondition;
-              if(nextstudentmedicalcondition != null)
+              if(nextstudentmedicalcondition != null && nextstudentmedicalcondition.Status != MedicalConditionStatus.Deleted)
               {
                 if(thisstudentmedicalcondition.HasSameMedicalCondition(nextstudentmedicalcondition))
                 {

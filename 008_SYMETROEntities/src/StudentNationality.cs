@@ -441,12 +441,12 @@ namespace SYMETRO.Entities
 		/// </summary>
 		public virtual void ClearChangeFlags() 
 		{
-			// The linked Nationality's flags are not cleared here, so a changed nation ID keeps
-			// Changed() true.
 			foreach ( AbstractAttribute attribute in attributes )
 			{
 				attribute.ClearChangeFlag();
 			}
+			if (nationality != null)
+				nationality.NationIDAttribute.ClearChangeFlag();
 		}
 		
 		/// <summary>
@@ -468,9 +468,15 @@ namespace SYMETRO.Entities
 		/// </summary>
 		private void AssignValidationDelegates()
 		{
-			// Both dates share one check, so changing either one re-tests the pair.
-			issueDate.ValidationDelegate = new Valid(CheckDateRange);
-			expiryDate.ValidationDelegate = new Valid(CheckDateRange);
+			// Both dates share one check, so changing either one re-tests the pair; only Valid()
+			// reports the error, once.
+			issueDate.ValidationDelegate = new Valid(DatesInOrder);
+			expiryDate.ValidationDelegate = new Valid(DatesInOrder);
+		}
+
+		private bool DatesInOrder()
+		{
+			return this.ExpiryDate == DateTime.MinValue || this.ExpiryDate >= this.IssueDate;
 		}
 
 		private bool NationalitySupplied()
@@ -496,7 +502,7 @@ namespace SYMETRO.Entities
 			bool retvalue = true;
 			// An unset expiry date (DateTime.MinValue) passes; equal issue and expiry dates also
 			// pass, since only an earlier expiry fails.
-			if (this.ExpiryDate != DateTime.MinValue && this.ExpiryDate < this.IssueDate)
+			if (!DatesInOrder())
 			{
 				this.ValidationErrors.Add(new ValidationError("Passport Expiry Date should be greater than the Issue date", "", null));
 				retvalue = false;

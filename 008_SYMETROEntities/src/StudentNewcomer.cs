@@ -37,7 +37,7 @@ namespace SYMETRO.Entities
 		/// <summary>
 		/// Entity status
 		/// </summary>
-		public EnumNewcomerStatus EntityStatus;
+		public EnumNewcomerStatus EntityStatus = EnumNewcomerStatus.Unchanged;
 
 		#endregion
 

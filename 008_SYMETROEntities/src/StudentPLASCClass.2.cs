@@ -62,9 +62,8 @@ namespace SYMETRO.Entities
 
         public void Remove(int index)
         {
-            // The last entry is never removed by index, so an index equal to Count - 1 is silently
-            // ignored, as is any out-of-range index.
-            if (index >= 0 && index < List.Count - 1) // no need to remove last one
+            // An out-of-range index is silently ignored.
+            if (index >= 0 && index < List.Count)
             {
                 List.RemoveAt(index);
             }

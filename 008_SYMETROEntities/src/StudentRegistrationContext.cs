@@ -282,8 +282,8 @@ namespace SYMETRO.Entities
 			foreach (StudentMembershipCollection studentMembers in regDetails.RegistrationMembers)
 			{
 
-				// A group stays only while the current student membership holds it; the index
-				// moves on only when nothing was removed.
+				// A group stays only while one of the pupil's membership collections holds it; the
+				// index moves on only when nothing was removed.
 				foreach (GroupSet outdatedSet in this.outOfRangeSets)
 				{
 					int j = 0;
@@ -294,7 +294,7 @@ namespace SYMETRO.Entities
 						BaseGroupType baseGroupType = this.baseGroupTypesCollection.ItemByID(outdatedSet.BaseGroupTypeID.Value) as BaseGroupType;
 
 						// only remove these groups who are unused
-						if (studentMembers.Contains(baseGroup) == false)
+						if (!Array.Exists(regDetails.RegistrationMembers, members => members.Contains(baseGroup)))
 						{
 							outdatedSet.GroupIDCollection.Remove(baseGroup);
 							this.baseGroupsCollection.Remove(baseGroup);

@@ -132,8 +132,8 @@ namespace SYMETRO.Entities
 
 		public StudentRegistrationDetails(DataTable registrationDetails, DataTable schoolHistory, DataTable partTime, DataTable attendancePatterns, DataTable APPlacements) : this(registrationDetails, schoolHistory)
 		{
-			// Each part-time membership is given a Person built from the current PersonID, which
-			// is still 0 on this construction path.
+			// The part-time memberships take the PersonID when their XML is built, as it is set
+			// only after construction.
 			LoadPartTimeDetails(partTime);
 			loadEarlyYearsAttendancePatterns(attendancePatterns);
 			loadAlternativeProvisionPlacements(APPlacements);
@@ -450,14 +450,13 @@ namespace SYMETRO.Entities
 				{
 					range = new StudentOnRollRange(Cache.DBMinDate, newDol);
 					OnRollRanges.Add(range);
-					return;
 				}
 				else
 				{
 					range.EndDateAttribute.Value = newDol;
 				}
 				// Minimum and maximum admission and leaving dates are recalculated after the
-				// matched range's end date changes.
+				// range's end date changes.
 				OnRollRanges.CalculateMinMaxDOADOL();
 			}
 		}
@@ -664,10 +663,9 @@ namespace SYMETRO.Entities
 
 			this.partTimeDetails.CopyTo(dest.PartTimeDetails);
 
-			// If no count was taken yet, the current size becomes the baseline. This is done on
-			// the source object, not on dest.
-			if (this.PartTimeDetailsCount == 0)
-				this.PartTimeDetailsCount = this.partTimeDetails.Count;
+			// If dest took no count yet, the current size becomes its baseline.
+			if (dest.PartTimeDetailsCount == 0)
+				dest.PartTimeDetailsCount = this.partTimeDetails.Count;
 
 			// Copying can mark the destination as changed. When the source has no changes, the
 			// destination's flags are reset so the copy also reads as unchanged.
@@ -1100,6 +1098,7 @@ namespace SYMETRO.Entities
 		public string GetPartTimeDetailsXML()
 		{
 			DatabaseXMLParameter databaseXML = new DatabaseXMLParameter();
+			this.partTimeDetails.UpdatePersonId(PersonID);
 
 			foreach (StudentMembership membership in this.partTimeDetails)
 			{

@@ -359,10 +359,10 @@ namespace SYMETRO.Entities
 			Value.Add(relation);
 		}
 
-		///<param name="relation">A DataRow containing a database query of view symetro_relationship</param>
+		///<param name="relation">A DataRow containing a database query of view symetro_relationship_ext</param>
 		public void Add(DataRow relation)
 		{
-			Value.Add(new StudentRelationship(relation));
+			Value.Add(new StudentRelationshipExt(relation));
 		}
 		
 		///<param name="datarow">A DataRow containing either a database query of symetro_relationship or symetro_relationship_ext</param>
@@ -473,11 +473,10 @@ namespace SYMETRO.Entities
 
 						for (int j=i+1;valid&&(j<this.Value.Count);)
 						{
-							// The inner candidate is not filtered by status, so a deleted row with
-							// the same ID as a live one still counts as a duplicate.
+							// Deleted rows are no duplicates; rows compare by their student's key.
 							StudentRelationship checkRelation=this.Value[j++] as StudentRelationship;
-							if (checkRelation!=null)
-								if (relation.ID == checkRelation.ID)
+							if (checkRelation!=null && checkRelation.Status!=StudentRelationshipStatus.Deleted)
+								if (StudentKey(relation) == StudentKey(checkRelation))
 									{
 										valid=false;
 										this.ValidationErrors.Add(new ValidationError("Same student is found more than once","ContactRelation",checkRelation));
@@ -491,6 +490,13 @@ namespace SYMETRO.Entities
 				
 			}
 			return valid;
+		}
+
+		/// <summary>The student's key: an unsaved relationship's ID is -1, its student travels in Student.</summary>
+		private static int StudentKey(StudentRelationship relation)
+		{
+			StudentRelationshipExt ext = relation as StudentRelationshipExt;
+			return ext == null ? relation.ID : ext.Student.PersonID;
 		}
 		#endregion validation
 

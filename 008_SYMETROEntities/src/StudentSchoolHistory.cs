@@ -553,11 +553,8 @@ namespace SYMETRO.Entities
 			}
 			else
 			{
-				// Only checks whether the other history's ends fall inside this range; a range
-				// that wholly contains this one, such as 1 Jan–31 Dec around 1 Mar–1 Apr, returns
-				// false.
-				overlaps = ((overlap.DOA >= this.DOA && overlap.DOA <= this.DOL) 
-						|| ((overlap.DOL >= this.DOA) && (overlap.DOL <= this.DOL)));
+				// Either range may contain the other, such as 1 Jan–31 Dec around 1 Mar–1 Apr.
+				overlaps = (overlap.DOA <= this.DOL && overlap.DOL >= this.DOA);
 			}
 			return overlaps;
 		}

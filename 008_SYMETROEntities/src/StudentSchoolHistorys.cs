@@ -67,13 +67,13 @@ namespace SYMETRO.Entities
 
         /// <summary>
         /// Removes the item at the given index.
-        /// The final item in the collection cannot be removed
+        /// The only item left in the collection cannot be removed
         /// </summary>
         /// <param name="index"></param>
 		public void     Remove(int index)
 		{
-			//do not allow the final item in the collection to be removed
-            if (index >= 0 && index < Value.Count - 1)
+			//do not allow the only item left in the collection to be removed
+            if (index >= 0 && index < Value.Count && Value.Count > 1)
 			{
 				{
 					Value.RemoveAt(index);
@@ -224,9 +224,7 @@ namespace SYMETRO.Entities
 											}
 
 											// For a non-Main item, two or more overlapping Main
-											// entries are rejected. This error is also added
-											// whenever result is already false from a check above,
-											// so one conflict can report two messages.
+											// entries are rejected.
 											if (history.RollMode != main)
 											{
 												if (otherHistory.RollMode == main)
@@ -236,9 +234,8 @@ namespace SYMETRO.Entities
 												if(mainCount > 1)
 												{
 													result = false;
-												}
-												if(!result)
 													ValidationErrors.Add(new ValidationError("More than one school is marked as 'Main' at a point in time", "student.validateSchoolHistory", otherHistory));
+												}
 											}
 										}
 									}

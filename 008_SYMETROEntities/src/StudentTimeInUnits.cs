@@ -75,7 +75,7 @@ namespace SYMETRO.Entities
         {
             foreach (StudentTimeInUnit studentInUnit in base.Value)
             {
-                if (!studentInUnit.TimeInUnitAttribute.IsNull && studentInUnit.TimeInUnitAttribute.Value == unitContactTimeValue)
+                if (studentInUnit.TimeInUnitAttribute.IsNull || studentInUnit.TimeInUnitAttribute.Value != unitContactTimeValue)
                 {
                     studentInUnit.TimeInUnit = unitContactTimeValue;
                 }

@@ -168,11 +168,9 @@ namespace SYMETRO.Entities
 
         private bool CheckEnglandRegion()
         {
-            // Contains does a substring test on the joined list, so any edition code found inside
-            // that string passes the check.
             return SystemConfigurationCache.LocaleCode.ToUpper() == "ENG" &&
                 SystemConfigurationCache.ExtendedRegionCode.ToUpper() == "ENG" &&
-                "UKPRIM,UKSEC,UKSPEC".Contains(SystemConfigurationCache.EditionCode) &&
+                Array.IndexOf(new[] { "UKPRIM", "UKSEC", "UKSPEC" }, SystemConfigurationCache.EditionCode) >= 0 &&
                 Cache.CurrentSchool.LEANumber != "703" &&
                 Cache.CurrentSchool.LEANumber != "707" &&
                 !SystemConfigurationCache.IsIndependentSchool;

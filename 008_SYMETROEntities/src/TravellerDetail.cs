@@ -90,8 +90,9 @@ namespace SYMETRO.Entities
         /// Copies only the dates handled by the base class plus the type and data source; the
         /// record ID and person stay as they are.
         /// </summary>
-        public void ApplyChanges(TravellerDetail detail)
+        public override void ApplyChanges(PersonalDatedRecord record)
         {
+            TravellerDetail detail = (TravellerDetail)record;
             base.ApplyChanges(detail);
             travellerType.Value = detail.travellerType.Value;
             datasource.Value = detail.datasource.Value;
