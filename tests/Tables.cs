@@ -35,5 +35,28 @@ namespace SYMETRO.Tests
         {
             return values;
         }
+
+        /// <summary>A lookup result set from (id, code, description) triples, the id in the named column, all active.</summary>
+        public static DataTable Lookup(string idColumn, params object[] values)
+        {
+            DataTable table = Make(idColumn + ", code, description, active", Row(0, "", "", "T"));
+            table.Rows.Clear();
+            for (int i = 0; i < values.Length; i += 3)
+                table.Rows.Add(values[i], values[i + 1], values[i + 2], "T");
+            return table;
+        }
+
+        public static DataSet Set(params DataTable[] tables)
+        {
+            DataSet data = new DataSet();
+            foreach (DataTable table in tables)
+                data.Tables.Add(table);
+            return data;
+        }
+
+        public static System.DateTime D(int year, int month, int day)
+        {
+            return new System.DateTime(year, month, day);
+        }
     }
 }

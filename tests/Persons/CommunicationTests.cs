@@ -2,6 +2,7 @@ using System.Data;
 using SYMETRO.Entities;
 using Xunit;
 using static SYMETRO.Tests.Persons.PersonData;
+using static SYMETRO.Tests.Tables;
 
 namespace SYMETRO.Tests.Persons
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using SYMETRO.Entities;
+using static SYMETRO.Tests.Tables;
 
 namespace SYMETRO.Tests.Persons
 {
@@ -35,24 +36,7 @@ namespace SYMETRO.Tests.Persons
         /// <summary>A lookup result set from (id, code, description) triples.</summary>
         static DataTable Lookup(params object[] values)
         {
-            DataTable table = Tables.Make("lookup_value_id, code, description, active", Tables.Row(0, "", "", "T"));
-            table.Rows.Clear();
-            for (int i = 0; i < values.Length; i += 3)
-                table.Rows.Add(values[i], values[i + 1], values[i + 2], "T");
-            return table;
-        }
-
-        public static DataSet Set(params DataTable[] tables)
-        {
-            DataSet data = new DataSet();
-            foreach (DataTable table in tables)
-                data.Tables.Add(table);
-            return data;
-        }
-
-        public static DateTime D(int year, int month, int day)
-        {
-            return new DateTime(year, month, day);
+            return Tables.Lookup("lookup_value_id", values);
         }
     }
 }

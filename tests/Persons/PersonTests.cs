@@ -4,6 +4,7 @@ using System.Xml;
 using SYMETRO.Entities;
 using Xunit;
 using static SYMETRO.Tests.Persons.PersonData;
+using static SYMETRO.Tests.Tables;
 
 namespace SYMETRO.Tests.Persons
 {

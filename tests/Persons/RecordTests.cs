@@ -5,6 +5,7 @@ using SYMETRO.Entities;
 using SYMETRO.Entities.PersonDataOutput;
 using Xunit;
 using static SYMETRO.Tests.Persons.PersonData;
+using static SYMETRO.Tests.Tables;
 
 namespace SYMETRO.Tests.Persons
 {

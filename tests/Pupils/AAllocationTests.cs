@@ -1,6 +1,7 @@
 using SYMETRO.Entities;
 using Xunit;
 using static SYMETRO.Tests.Pupils.AData;
+using static SYMETRO.Tests.Tables;
 
 namespace SYMETRO.Tests.Pupils
 {

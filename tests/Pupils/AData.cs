@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using SYMETRO.Entities;
+using static SYMETRO.Tests.Tables;
 
 namespace SYMETRO.Tests.Pupils
 {
@@ -12,11 +13,7 @@ namespace SYMETRO.Tests.Pupils
         /// <summary>A lookup result set (id, code, description, active) from (id, code, description) triples.</summary>
         public static DataTable Lookup(params object[] values)
         {
-            DataTable table = Tables.Make("id, code, description, active", Tables.Row(0, "", "", "T"));
-            table.Rows.Clear();
-            for (int i = 0; i < values.Length; i += 3)
-                table.Rows.Add(values[i], values[i + 1], values[i + 2], "T");
-            return table;
+            return Tables.Lookup("id", values);
         }
 
         /// <summary>Fills the student cache from its 59 result sets: the given ones at their positions, the others empty.</summary>
@@ -61,19 +58,6 @@ namespace SYMETRO.Tests.Pupils
             foreach (DataTable table in tables)
                 data.Tables.Add(table ?? new DataTable());
             GroupCache.Populate(data);
-        }
-
-        public static DataSet Set(params DataTable[] tables)
-        {
-            DataSet data = new DataSet();
-            foreach (DataTable table in tables)
-                data.Tables.Add(table);
-            return data;
-        }
-
-        public static DateTime D(int year, int month, int day)
-        {
-            return new DateTime(year, month, day);
         }
     }
 }

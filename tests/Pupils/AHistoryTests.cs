@@ -7,6 +7,7 @@ using SYMETRO.Entities.GroupManagement;
 using SYMETRO.EntityCommon;
 using Xunit;
 using static SYMETRO.Tests.Pupils.AData;
+using static SYMETRO.Tests.Tables;
 
 namespace SYMETRO.Tests.Pupils
 {

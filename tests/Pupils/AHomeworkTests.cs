@@ -3,6 +3,7 @@ using System.Data;
 using SYMETRO.Entities;
 using Xunit;
 using static SYMETRO.Tests.Pupils.AData;
+using static SYMETRO.Tests.Tables;
 
 namespace SYMETRO.Tests.Pupils
 {

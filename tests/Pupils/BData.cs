@@ -1,33 +1,18 @@
 using System;
 using System.Data;
 using SYMETRO.Entities;
+using static SYMETRO.Tests.Tables;
 
 namespace SYMETRO.Tests.Pupils
 {
     /// <summary>The result sets and lookups the tests of the pupil records (registration, history, leavers ...) share.</summary>
     static class BData
     {
-        public static DateTime D(int year, int month, int day)
-        {
-            return new DateTime(year, month, day);
-        }
-
-        public static DataSet Set(params DataTable[] tables)
-        {
-            DataSet data = new DataSet();
-            foreach (DataTable table in tables)
-                data.Tables.Add(table);
-            return data;
-        }
 
         /// <summary>A lookup table (id, code, description, active) from (id, code, description) triples.</summary>
         public static DataTable Lookup(params object[] values)
         {
-            DataTable table = Tables.Make("id, code, description, active", Tables.Row(0, "", "", true));
-            table.Rows.Clear();
-            for (int i = 0; i < values.Length; i += 3)
-                table.Rows.Add(values[i], values[i + 1], values[i + 2], true);
-            return table;
+            return Tables.Lookup("id", values);
         }
 
         /// <summary>The group cache with year groups 7 and 8 (ids 71, 72) and registration groups 7A and 7B (ids 81, 82).</summary>

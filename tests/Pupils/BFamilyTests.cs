@@ -5,6 +5,7 @@ using SYMETRO.Entities;
 using SYMETRO.Tests.Persons;
 using Xunit;
 using static SYMETRO.Tests.Pupils.BData;
+using static SYMETRO.Tests.Tables;
 
 namespace SYMETRO.Tests.Pupils
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using SYMETRO.Entities;
 using Xunit;
 using static SYMETRO.Tests.Pupils.BData;
+using static SYMETRO.Tests.Tables;
 
 namespace SYMETRO.Tests.Pupils
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using SYMETRO.Entities;
+using static SYMETRO.Tests.Tables;
 
 namespace SYMETRO.Tests.Pupils
 {
@@ -57,16 +58,6 @@ namespace SYMETRO.Tests.Pupils
             StudentCache.Populate(Set(tables));
         }
 
-        /// <summary>A lookup result set from (id, code, description) triples, the id in the named column.</summary>
-        public static DataTable Lookup(string idColumn, params object[] values)
-        {
-            DataTable table = Tables.Make(idColumn + ", code, description, active", Tables.Row(0, "", "", "T"));
-            table.Rows.Clear();
-            for (int i = 0; i < values.Length; i += 3)
-                table.Rows.Add(values[i], values[i + 1], values[i + 2], "T");
-            return table;
-        }
-
         /// <summary>A group result set from (id, code) pairs, the code standing for the description too.</summary>
         public static DataTable Groups(params object[] values)
         {
@@ -75,14 +66,6 @@ namespace SYMETRO.Tests.Pupils
             for (int i = 0; i < values.Length; i += 2)
                 table.Rows.Add(values[i], values[i + 1], values[i + 1], "A", 1);
             return table;
-        }
-
-        public static DataSet Set(params DataTable[] tables)
-        {
-            DataSet data = new DataSet();
-            foreach (DataTable table in tables)
-                data.Tables.Add(table);
-            return data;
         }
 
         /// <summary>A pupil's result set: 57 tables, the given ones at their positions, the others empty.</summary>
@@ -114,11 +97,6 @@ namespace SYMETRO.Tests.Pupils
             Student pupil = new Student();
             pupil.Populate(Pupil(tables));
             return pupil;
-        }
-
-        public static DateTime D(int year, int month, int day)
-        {
-            return new DateTime(year, month, day);
         }
 
         /// <summary>A date-time attribute holding the date, or null.</summary>

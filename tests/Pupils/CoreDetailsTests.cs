@@ -5,6 +5,7 @@ using SYMETRO.Entities;
 using SYMETRO.Entities.GroupManagement;
 using Xunit;
 using static SYMETRO.Tests.Pupils.CoreData;
+using static SYMETRO.Tests.Tables;
 
 namespace SYMETRO.Tests.Pupils
 {

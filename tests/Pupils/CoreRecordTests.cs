@@ -6,6 +6,7 @@ using SYMETRO.Entities.DinnerMoney;
 using SYMETRO.Entities.GroupManagement;
 using Xunit;
 using static SYMETRO.Tests.Pupils.CoreData;
+using static SYMETRO.Tests.Tables;
 
 namespace SYMETRO.Tests.Pupils
 {
