@@ -23,11 +23,12 @@ namespace SYMETRO.Entities
 
 		private IEnumerable<KeyValuePair<string, AbstractAttribute>> named()
 		{
-			EntityDataSetMapper.IGetAttributes listed = owner as EntityDataSetMapper.IGetAttributes;
+			EntityDataSetMapper.IGetAttributes getAttributes = owner as EntityDataSetMapper.IGetAttributes;
+			AbstractAttribute[] listed = getAttributes == null ? null : getAttributes.Attributes();
 			foreach (FieldInfo field in AbstractAttribute.AttributeFields(owner.GetType()))
 			{
 				AbstractAttribute attribute = field.GetValue(owner) as AbstractAttribute;
-				if (attribute != null && (listed == null || Array.IndexOf(listed.Attributes(), attribute) >= 0))
+				if (attribute != null && (listed == null || Array.IndexOf(listed, attribute) >= 0))
 					yield return new KeyValuePair<string, AbstractAttribute>(field.Name, attribute);
 			}
 		}
