@@ -173,9 +173,10 @@ namespace SYMETRO.Entities
 		{
 			ValidationErrors errors = new ValidationErrors();
  
-			// Unlike addresses, every car is validated, including unchanged and deleted ones.
+			// Every car but a deleted one is validated, unchanged ones included.
 			foreach( Car car in Value )
-				errors.Add( car.Validate() );
+				if( CarState.Deleted != car.State )
+					errors.Add( car.Validate() );
 			
 			return errors;
 		}

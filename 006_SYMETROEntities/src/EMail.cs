@@ -701,7 +701,7 @@ namespace SYMETRO.Entities
 		/// <returns></returns>
 		public AbstractAttribute[] Attributes()
 		{
-			// The id, person id and fees flag are not in this list.
+			// The id and person id are not in this list.
 			return new AbstractAttribute[]
 				{
 					this.AddressAttribute,
@@ -709,6 +709,7 @@ namespace SYMETRO.Entities
 					this.MainAttribute,
 					this.PrimaryAttribute,
 					this.NotesAttribute,
+					this.UseForFeesDocumentsAttribute,
 				};
 		}
 	}

@@ -378,8 +378,8 @@ namespace SYMETRO.Entities
 		{
 			foreach (EMail email in this.Value)
 			{
-				// Returns the first match, including addresses marked Deleted.
-				if (email.Primary.Code == EMAIL_IS_PRIMARY)
+				// A deleted address is no primary.
+				if (email.State != EMailState.Deleted && email.Primary.Code == EMAIL_IS_PRIMARY)
 				{
 					return email;
 				}

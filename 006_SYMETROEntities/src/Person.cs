@@ -86,6 +86,7 @@ namespace SYMETRO.Entities
             legalSurname.InformationDomain = InformationDomainEnum.AllPeople;
             title.InformationDomain = InformationDomainEnum.AllPeople;
             gender.InformationDomain = InformationDomainEnum.AllPeople;
+            pronoun.InformationDomain = InformationDomainEnum.AllPeople;
             role.InformationDomain = InformationDomainEnum.AllPeople;
             dateOfBirth.InformationDomain = InformationDomainEnum.AllPeople;
             age.InformationDomain = InformationDomainEnum.AllPeople;

@@ -725,7 +725,7 @@ namespace SYMETRO.Entities
         public virtual void AssignByReference(PersonSummary personSummary)
         {
             // The attribute objects are shared, not copied, so an edit through either entity shows
-            // in both. Pronoun is left out of this list.
+            // in both.
             personID = personSummary.personID;
             surname = personSummary.surname;
             forename = personSummary.forename;
@@ -734,6 +734,7 @@ namespace SYMETRO.Entities
             chosenName = personSummary.chosenName;
             title = personSummary.title;
             gender = personSummary.gender;
+            pronoun = personSummary.pronoun;
             role = personSummary.role;
         }
 

@@ -52,9 +52,9 @@ namespace SYMETRO.Entities
 
         public PersonalDatedRecord(int personIdentifier, PersonalDatedRecord valueToClone) : this(personIdentifier)
         {
-            // The person id given here is kept; the second argument to CloneValues is passed as
-            // false.
+            // The clone copies every attribute, so the person id given here is set again after it.
             this.Attributes.CloneValues(valueToClone.Attributes, false);
+            this.personId.Value = personIdentifier;
         }
 
         protected virtual bool validateEndDate()

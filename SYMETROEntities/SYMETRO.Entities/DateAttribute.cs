@@ -3,7 +3,7 @@ using System;
 namespace SYMETRO.Entities
 {
 	/// <summary>
-	/// A date without a time of day, within a range.
+	/// A date within a range. It keeps a time of day that code sets on it; its XML gives the date alone.
 	/// </summary>
 	[Serializable]
 	public class DateAttribute : DateTimeAttribute
@@ -35,10 +35,5 @@ namespace SYMETRO.Entities
 
 		/// <summary>The date a user most likely enters, where choosing a date starts.</summary>
 		public DateTime ProbableDate { get; set; }
-
-		protected override DateTime Normalise(DateTime value)
-		{
-			return value.Date;
-		}
 	}
 }

@@ -31,7 +31,7 @@ namespace SYMETRO.Entities
 		public DateTime Value
 		{
 			get { return GetValue<DateTime>(); }
-			set { SetObjectValue(Normalise(value)); }
+			set { SetObjectValue(value); }
 		}
 
 		/// <summary>The value held when the change flag was last cleared, DateTime.MinValue when null.</summary>
@@ -40,15 +40,9 @@ namespace SYMETRO.Entities
 			get { return PreviousObjectValue == null ? default(DateTime) : (DateTime)PreviousObjectValue; }
 		}
 
-		/// <summary>The value as it is stored: a date attribute keeps the date alone.</summary>
-		protected virtual DateTime Normalise(DateTime value)
-		{
-			return value;
-		}
-
 		protected override object DefaultValue
 		{
-			get { return Normalise(DateTime.Today); }
+			get { return DateTime.Today; }
 		}
 
 		public override void SetDatabaseValue(object databaseValue)

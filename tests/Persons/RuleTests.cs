@@ -116,5 +116,64 @@ namespace SYMETRO.Tests.Persons
 
             Assert.True(siblings.Valid());
         }
+
+        [Fact]
+        public void ADeletedEMailIsNoPrimary()
+        {
+            Load();
+            EMailCollection emails = new EMailCollection(Domain, CommunicationTests.EMails());
+            emails.Delete(emails.Item(0));
+
+            Assert.Null(emails.GetPrimaryEMail());
+        }
+
+        [Fact]
+        public void MovingTheFeesFlagIsSaved()
+        {
+            Load();
+            EMailCollection emails = new EMailCollection(Domain, CommunicationTests.EMails());
+            emails.Item(0).UseForFeesDocuments = false;
+            emails.Item(1).UseForFeesDocuments = true;
+
+            Assert.Equal(EMailState.Updated, emails.Item(1).State);
+            Assert.Equal("<ROOT><ROW email_id=\"1\" person_id=\"5\" location=\"12\" main=\"1\" primary=\"1\" email_address=\"ann@school.org\" notes=\"\" use_for_fees_documents=\"F\" status=\"U\" />"
+                + "<ROW email_id=\"2\" person_id=\"5\" location=\"11\" main=\"1\" primary=\"2\" email_address=\"ann@home.net\" notes=\"\" use_for_fees_documents=\"T\" status=\"U\" /></ROOT>",
+                emails.GetEmailsSaveXML());
+        }
+
+        [Fact]
+        public void PronounGoesWithTheOtherPersonAttributes()
+        {
+            Load();
+            Person person = new Person();
+            PersonSummary summary = new PersonSummary();
+            summary.AssignByReference(person);
+            person.Pronoun = (Pronoun)LookupCache.Pronouns.ItemByCode("S");
+
+            Assert.Equal("She/her", summary.Pronoun.Description);
+            Assert.Equal(InformationDomainEnum.AllPeople, person.PronounAttribute.InformationDomain);
+        }
+
+        [Fact]
+        public void ADeletedCarIsNotValidated()
+        {
+            CarCollection cars = new CarCollection(Domain);
+            cars.Load(Tables.Make("vehicle_id, person_id, driver_id, model, colour, registration", Tables.Row(1, 5, 5, "Mini", "Red", "AB12 CDE")));
+            Car car = (Car)cars.Value[0];
+            car.RegistrationAttribute.Value = "";
+            cars.Delete(car);
+
+            Assert.Empty(cars.Validate());
+        }
+
+        [Fact]
+        public void CopiedRecordsTakeTheirNewPersonAndEndsCoverTheirLastDay()
+        {
+            PersonalDatedRecords copy = new PersonalDatedRecords(9, RecordTests.Records());
+            Assert.Equal("<ROOT><ROW RecordId=\"1\" PersonId=\"9\" StartDate=\"2020-01-01\" EndDate=\"2020-06-30\" /><ROW RecordId=\"2\" PersonId=\"9\" StartDate=\"2020-07-01\" /></ROOT>",
+                copy.ToXmlParameter(false));
+
+            Assert.Equal(1, copy.RecordOnDate(new DateTime(2020, 6, 30, 15, 0, 0)).ID);
+        }
     }
 }
