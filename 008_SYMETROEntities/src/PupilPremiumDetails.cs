@@ -163,12 +163,12 @@ namespace SYMETRO.Entities
         {
             bool answer = true;
             ValidationErrors.Clear();
-            // With &&, once one check fails the Valid() calls after it are skipped.
             answer = answer && base.Valid();
 
+            // Every detail is validated, so the errors added are its current ones.
             foreach (PupilPremiumDetail pduEntity in Value)
             {
-                answer = answer && pduEntity.Valid();
+                answer = pduEntity.Valid() && answer;
                 ValidationErrors.Add(pduEntity.ValidationErrors);
             }
 

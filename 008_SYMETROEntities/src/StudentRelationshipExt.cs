@@ -427,11 +427,11 @@ namespace SYMETRO.Entities
 		public string GetSaveXMLContent()
 		{
 			DatabaseXMLParameter xmlParameter = new DatabaseXMLParameter();
-			// The cast assumes every member is a StudentRelationshipExt; a base
-			// StudentRelationship added through the Base type throws InvalidCastException here.
-			foreach(StudentRelationshipExt student  in Value)
+			// Only StudentRelationshipExt members are saved; a base StudentRelationship is passed over.
+			foreach(object member in Value)
 			{
-				if(student.Status!=StudentRelationshipStatus.Unchanged)
+				StudentRelationshipExt student = member as StudentRelationshipExt;
+				if(student!=null && student.Status!=StudentRelationshipStatus.Unchanged)
 				{
 					student.BuildStudentRelationshipExtSaveXML( xmlParameter );
 				}
@@ -449,10 +449,12 @@ namespace SYMETRO.Entities
 			if(valid)
 			{
 				this.ValidationErrors.Clear();
-				foreach(StudentRelationshipExt student in Value)
+				foreach(object member in Value)
 				{
-					// Deleted rows are skipped, and rows are validated only when the user may
-					// update student contacts; otherwise valid keeps its earlier value.
+					StudentRelationshipExt student = member as StudentRelationshipExt;
+					// Members that are no StudentRelationshipExt and deleted rows are skipped, and rows
+					// are validated only when the user may update student contacts; otherwise valid
+					// keeps its earlier value.
 					if(student!=null && student.Status != StudentRelationshipStatus.Deleted && Cache.InformationDomains.UpdatePermitted(InformationDomainEnum.StudentContacts))
 					{
 						valid = student.Valid();

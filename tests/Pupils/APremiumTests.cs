@@ -75,5 +75,18 @@ namespace SYMETRO.Tests.Pupils
             Assert.NotSame(details.ObjectAtIndex(1), copy.ObjectAtIndex(1));
             Assert.Equal(new[] { "FSM 1", "LAC 0.5" }, copy.Value.Cast<PupilPremiumDetail>().Select(d => d.PremiumTypeValue + " " + d.FTE));
         }
+
+        [Fact]
+        public void EveryFundingPeriodIsValidatedAfresh()
+        {
+            PupilPremiumDetails details = Details();
+            details.ObjectAtIndex(1).UPN = new string('A', 19);
+            Assert.False(details.Valid());
+            details.ObjectAtIndex(1).UPN = "A123";
+            details.ObjectAtIndex(0).Surname = new string('a', 101);
+
+            Assert.False(details.Valid());
+            Assert.Single(details.ValidationErrors);
+        }
     }
 }

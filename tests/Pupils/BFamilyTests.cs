@@ -74,6 +74,19 @@ namespace SYMETRO.Tests.Pupils
                 relationships.GetSaveXMLContent());
         }
 
+        [Fact]
+        public void BaseRelationshipsValidateAndSave()
+        {
+            LoadStudentLookups();
+            Cache.InformationDomains.Populate(Tables.Make("domain, view, update", Tables.Row(InformationDomainEnum.StudentContacts.ToString(), "T", "T")));
+            StudentRelationships relationships = new StudentRelationships(Relationships(
+                Tables.Row(5, "Moss", "Ann", "7A", "7", "F", "F", 30, 51, 300, 1, "T", "T", "T", "F")), StudentRelationshipType.Base);
+            ((StudentRelationship)relationships.Value[0]).Status = StudentRelationshipStatus.Updated;
+
+            Assert.True(relationships.Valid());
+            Assert.Equal("<ROOT />", relationships.GetSaveXMLContent());
+        }
+
         internal static DataTable Nationalities(params object[][] rows)
         {
             return Tables.Make("nationality_id, person_id, lookup_value_id, nation_code, nation_name, passport_number, issue_date, expiry_date", rows);
