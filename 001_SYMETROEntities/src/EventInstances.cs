@@ -12,8 +12,8 @@ namespace SYMETRO.Entities
     {
         /// <summary>
         /// This counter is separate from EventInstance's static counter. It is used only by Insert
-        /// for items whose ID is zero, so its negative IDs can collide with IDs given by the
-        /// EventInstance constructor.
+        /// for items whose ID is zero, and it skips any value already used as an ID in this
+        /// collection, including IDs given by the EventInstance constructor.
         /// </summary>
         int nextId = -1;
 
@@ -124,6 +124,9 @@ namespace SYMETRO.Entities
                 // A zero ID is replaced by a negative one from this collection's counter.
                 if(item.ID == 0)
                 {
+                    while(this.IndexOf(this.nextId) >= 0)
+                        this.nextId--;
+
                     item.ID = this.nextId;
                     this.nextId--;
                 }
