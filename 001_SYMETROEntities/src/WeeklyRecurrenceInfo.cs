@@ -66,18 +66,15 @@ namespace SYMETRO.Entities
 		{
 			DateTimeFormatInfo info = Thread.CurrentThread.CurrentCulture.DateTimeFormat;
 			// Looks for a later selected day within the current week, weighted from the culture's
-			// first day of week; days are tested in list order, so the list should be sorted by
-			// that weight for the nearest one to win.
-			foreach (DayOfWeek day in this.DaysOfOccurence)
+			// first day of week; days are tested in week order, so the nearest one wins.
+			DateTime nextDate = currDate.AddDays(1);
+			while (this.getDayWeight(currDate.DayOfWeek) < this.getDayWeight(nextDate.DayOfWeek))
 			{
-				if (this.getDayWeight(currDate.DayOfWeek) < this.getDayWeight(day))
+				if (this.DaysOfOccurence.IndexOf(nextDate.DayOfWeek) >= 0)
 				{
-					while(day != currDate.DayOfWeek)
-					{
-						currDate = currDate.AddDays(1);
-					}
-					return currDate;
+					return nextDate;
 				}
+				nextDate = nextDate.AddDays(1);
 			}
 
 			// With no later day this week, jumps ahead EveryWeek weeks, rewinds to the culture's
