@@ -204,9 +204,12 @@ namespace SYMETRO.Entities
         public void Assign(Sibling copyThis)
         {
             Attributes.CloneValues(copyThis.Attributes);
-            // Goes through the property setter, so the sibling name is recomputed from the chosen
-            // full name after the values are cloned.
-            SiblingPerson = copyThis.SiblingPerson;
+            // Goes through the property setter when a person is set, so the sibling name is
+            // recomputed from the chosen full name after the values are cloned.
+            if (copyThis.SiblingPerson != null)
+                SiblingPerson = copyThis.SiblingPerson;
+            else
+                siblingPerson = null;
             Status = copyThis.Status;
         }
 
