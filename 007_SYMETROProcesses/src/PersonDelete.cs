@@ -41,6 +41,11 @@ namespace SYMETRO.Processes
     public delegate void DeleteFinishedCallback(RunWorkerCompletedEventArgs eventArgs);
 
     /// <summary>
+    /// Raised when the bulk erase completes; the event args carry any error from the call.
+    /// </summary>
+    public event DeleteFinishedCallback DeleteFinished;
+
+    /// <summary>
     /// Domains and years are loaded straight away, so constructing this runs a database call.
     /// </summary>
     public DeletePersonRoleData()
@@ -152,10 +157,13 @@ namespace SYMETRO.Processes
         DatabaseCommandCreator.addCommandParameter(command, "@data_domain_xml", domainXmlParameter());
         DatabaseCommandCreator.addCommandParameter(command, "@user_id", Cache.CurrentUser.UserID);
         DatabaseCommandCreator.addCommandParameter(command, "@delete_student_record", deleteStudentRecord);
-        // call stored procedure async and clear the running flag when done
+        // call stored procedure async, clear the running flag when done and pass the outcome on
         Cache.CurrentDatabase.ExecuteNoResultAsync(command, (eventArgs) =>
         {
           Cache.GDPRStudentDeleteRunning = false;
+          var handler = DeleteFinished;
+          if (handler != null)
+            handler(eventArgs);
           return;
         }, 60 * 60 * 24 /*1 day timeout*/);
       }
