@@ -129,7 +129,9 @@ namespace SYMETRO.Entities
             foreach (int item in m_removedList.Keys)
             {
                 // Restored links are appended at the end, so their earlier positions are not kept.
-                this.Value.Add(m_removedList[item]);
+                HomeworkStudentLink removedLink = m_removedList[item];
+                if (removedLink.Status != HomeworkStudentLinkEnum.New && !this.Value.Contains(removedLink))
+                    this.Value.Add(removedLink);
             }
             this.m_removedList.Clear();
             //undo the rest
