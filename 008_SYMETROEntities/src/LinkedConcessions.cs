@@ -178,6 +178,7 @@ namespace SYMETRO.Entities
         /// </summary>
         public virtual void ClearChangeFlags() 
         {
+            removedList.Clear();
             foreach (LinkedConcession linkedConcession in this.List)
             {
                 linkedConcession.ClearChangeFlags();
