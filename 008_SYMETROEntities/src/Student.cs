@@ -1300,9 +1300,9 @@ namespace SYMETRO.Entities
             familyDetails.ClearChangeFlags();
             communication.ClearChangeFlags();
             mealPatterns.ClearChangeFlag();
-            // This resyncs the current UPN kind with the issued kind. Without it, upnHasChanged
+            // This resyncs the issued UPN kind with the current kind. Without it, upnHasChanged
             // would keep reporting a change after a save or load.
-            currentUPN = issueUPN;
+            issueUPN = currentUPN;
         }
 
         // over ride undo changes so that page level changes can be undone
