@@ -66,12 +66,12 @@ namespace SYMETRO.Entities
     public StudentAddress(DataRow thisRow):base(InformationDomainEnum.StudentAddressDomain)
     {
       this.attributes = new AttributesCollection(this);
-      // Address type itself is not bound from the row; only its description is, so AddressType
-      // keeps its initial value after loading.
+      // Address type and its description are both bound from the row.
       SqlBinding.BindAttribute(thisRow, "residence_id", this.ResidenceIDAttribute);
       SqlBinding.BindAttribute(thisRow, "person_id", this.PersonIDAttribute);
       SqlBinding.BindAttribute(thisRow, "start_date", this.StartDateAttribute);
       SqlBinding.BindAttribute(thisRow, "end_date", this.EndDateAttribute);
+      SqlBinding.BindAttribute(thisRow, "address_type", this.AddressTypeAttribute);
       SqlBinding.BindAttribute(thisRow, "address_type_desc", this.AddressTypeDescAttribute);
       // Address reads its own columns from the same row.
       this.address = new Address(thisRow);
