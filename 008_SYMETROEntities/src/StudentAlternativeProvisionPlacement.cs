@@ -261,23 +261,23 @@ namespace SYMETRO.Entities
             copiedAP.m_AlternativeProvisionPlacement_ID.Assign(this.m_AlternativeProvisionPlacement_ID);
             copiedAP.m_PersonId = new IntegerAttribute(this.m_PersonId.InformationDomain);
             copiedAP.m_PersonId.Assign(this.m_PersonId);
-            copiedAP.StartDate = new DateAttribute(this.StartDate.InformationDomain);
+            copiedAP.StartDate = new DateAttribute(Cache.DBMinDate, Cache.DBMaxDate, this.StartDate.InformationDomain);
             copiedAP.StartDate.Assign(this.StartDate);
             // IsNull is copied separately after Assign so that a blank date stays blank and does
             // not turn into a stored default value.
             copiedAP.StartDate.IsNull = this.StartDate.IsNull;
-            copiedAP.EndDate = new DateAttribute(this.EndDate.InformationDomain);
+            copiedAP.EndDate = new DateAttribute(Cache.DBMinDate, Cache.DBMaxDate, this.EndDate.InformationDomain);
             copiedAP.EndDate.Assign(this.EndDate);
             copiedAP.EndDate.IsNull = this.EndDate.IsNull;
-            copiedAP.m_APURN = new StringAttribute(this.m_APURN.InformationDomain);
+            copiedAP.m_APURN = new StringAttribute(0, 6, this.m_APURN.InformationDomain);
             copiedAP.m_APURN.Assign(this.m_APURN);
-            copiedAP.m_CompaniesHouseNo = new StringAttribute(this.m_CompaniesHouseNo.InformationDomain);
+            copiedAP.m_CompaniesHouseNo = new StringAttribute(0, 8, this.m_CompaniesHouseNo.InformationDomain);
             copiedAP.m_CompaniesHouseNo.Assign(this.m_CompaniesHouseNo);
-            copiedAP.m_Description = new StringAttribute(this.m_Description.InformationDomain);
+            copiedAP.m_Description = new StringAttribute(0, 100, this.m_Description.InformationDomain);
             copiedAP.m_Description.Assign(this.m_Description);
-            copiedAP.m_Appostcode = new StringAttribute(this.m_Appostcode.InformationDomain);
+            copiedAP.m_Appostcode = new StringAttribute(0, 8, this.m_Appostcode.InformationDomain);
             copiedAP.m_Appostcode.Assign(this.m_Appostcode);
-            copiedAP.m_APUKPRN = new StringAttribute(this.m_APUKPRN.InformationDomain);
+            copiedAP.m_APUKPRN = new StringAttribute(0, 8, this.m_APUKPRN.InformationDomain);
             copiedAP.m_APUKPRN.Assign(this.m_APUKPRN);
             // The lookup attributes and m_APSessions come from the copy's own constructor and are
             // only assigned into, not replaced.
@@ -291,6 +291,10 @@ namespace SYMETRO.Entities
             copiedAP.m_Notes.Assign(this.m_Notes);
             copiedAP.Status = new APPlacementEnum();
             copiedAP.Status = this.Status;
+            copiedAP.EndDate.ValidationDelegate += copiedAP.validEndDate;
+            copiedAP.m_CompaniesHouseNo.ValidationDelegate += copiedAP.validCompaniesHouseNo;
+            copiedAP.m_Appostcode.ValidationDelegate += copiedAP.validAPPostCode;
+            copiedAP.makeFieldMandatory();
             // Rebuilt last so the collection is made from the copy's replaced attributes.
             copiedAP.attributes = new AttributesCollection(copiedAP);
 
