@@ -117,6 +117,7 @@ namespace SYMETRO.Entities
         public StudentDisability(int personIdentifier, StudentDisability valueToClone)
             : base(personIdentifier, valueToClone)
         {
+            setAttributeProperty(InformationDomainEnum.Unassigned);
             // ApplyChanges copies the attribute values and the status from the source record, and
             // the domain too when this record's domain is still unassigned.
             ApplyChanges(valueToClone);
