@@ -65,7 +65,7 @@ namespace SYMETRO.Entities
             return this.Value[itemIndex] as StudentExceptionalTeachingArrangement;
         }
         /// <summary>
-        /// Replaces the contents but does not clear the change flags, so the loaded rows may report
+        /// Replaces the contents and clears the change flags, so the loaded rows do not report
         /// as changed.
         /// </summary>
         public void Load(DataRow[] rows)
@@ -75,7 +75,7 @@ namespace SYMETRO.Entities
             {
                 Add(new StudentExceptionalTeachingArrangement(dataRow));
             }
-
+            this.ClearChangeFlag();
         }
         public void Clear()
         {
@@ -119,21 +119,17 @@ namespace SYMETRO.Entities
         }
 
         /// <summary>
-        /// Calling each item's Changed() may update that item's status as a side effect. The loop
-        /// stops at the first changed item, so later items are not updated.
+        /// Calling each item's Changed() may update that item's status as a side effect. Every
+        /// item is checked, so each changed item is updated.
         /// </summary>
         protected override bool isChanged()
         {
             bool isChanged = base.isChanged();
-            if (!isChanged)
+            foreach (StudentExceptionalTeachingArrangement studExpTeachingArr in this.Value)
             {
-                foreach (StudentExceptionalTeachingArrangement studExpTeachingArr in this.Value)
+                if (studExpTeachingArr.Changed())
                 {
-                    if (studExpTeachingArr.Changed())
-                    {
-                        isChanged = true;
-                        break;
-                    }
+                    isChanged = true;
                 }
             }
             return isChanged;
