@@ -180,8 +180,8 @@ namespace SYMETRO.Entities
       IntakeGroupID = lvr.IntakeGroupID;
       AppStatusID = lvr.AppStatusID;
       
-      // The admission attribute object itself is assigned, so both leavers hold the same instance.
-      dateOfAdmission= lvr.dateOfAdmission;
+      // The admission date value is copied into this leaver's own attribute.
+      if (!lvr.dateOfAdmission.IsNull) dateOfAdmission.Value= lvr.dateOfAdmission.Value;
       if (!lvr.DateOfLeavingAttribute.IsNull) DateOfLeaving= lvr.DateOfLeaving;
       LeavingReason= lvr.LeavingReason;
       StudentTakingGapYear = lvr.StudentTakingGapYear;
