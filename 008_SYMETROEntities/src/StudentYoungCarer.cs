@@ -16,10 +16,10 @@ namespace SYMETRO.Entities
 
         public StatusEnum Status = StatusEnum.NotSet;
         /// <summary>
-        /// Starts as YoungCarer, but the constructor applies whichever domain it is given to the
-        /// attributes.
+        /// Starts as NotSet; the constructor applies whichever domain it is given to the
+        /// attributes and to this field.
         /// </summary>
-        private InformationDomainEnum m_InformationDomain = InformationDomainEnum.YoungCarer;
+        private InformationDomainEnum m_InformationDomain = InformationDomainEnum.NotSet;
         private readonly StringAttribute m_CommentAttribute = new StringAttribute(0, 1024, InformationDomainEnum.NotSet);
         public StringAttribute CommentAttribute { get { return m_CommentAttribute; } }
 
