@@ -139,6 +139,7 @@ namespace SYMETRO.Entities
 
 		public virtual void ClearChangeFlags()
 		{
+			removedList.Clear();
 			foreach( LinkedFeesTransport linkedFeesTransport in List)
 			{
 				linkedFeesTransport.ClearChangeFlags();
