@@ -128,7 +128,7 @@ namespace SYMETRO.Entities
 
         #region Initialisation
 
-        InformationDomainEnum m_InformationDomain;
+        InformationDomainEnum m_InformationDomain = InformationDomainEnum.Unassigned;
 
         private void setAttributeProperty(InformationDomainEnum domain)
         {
