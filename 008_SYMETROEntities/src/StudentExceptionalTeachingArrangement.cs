@@ -158,13 +158,14 @@ namespace SYMETRO.Entities
         {
             StudentExceptionalTeachingArrangement copiedStudExceptTecArrgmnt = new StudentExceptionalTeachingArrangement();
             copiedStudExceptTecArrgmnt.expTechId = this.expTechId;
-            copiedStudExceptTecArrgmnt.expTechStartDate = new DateAttribute(this.expTechStartDate.InformationDomain);
+            copiedStudExceptTecArrgmnt.expTechStartDate = new DateAttribute(Cache.DBMinDate, Cache.DBMaxDate, this.expTechStartDate.InformationDomain);
+            copiedStudExceptTecArrgmnt.expTechStartDate.Required = true;
             copiedStudExceptTecArrgmnt.expTechStartDate.Assign(this.expTechStartDate);
             copiedStudExceptTecArrgmnt.expTechStartDate.IsNull = this.expTechStartDate.IsNull;
-            copiedStudExceptTecArrgmnt.expTechEndDate = new DateAttribute(this.expTechEndDate.InformationDomain);
+            copiedStudExceptTecArrgmnt.expTechEndDate = new DateAttribute(Cache.DBMinDate, Cache.DBMaxDate, this.expTechEndDate.InformationDomain);
             copiedStudExceptTecArrgmnt.expTechEndDate.Assign(this.expTechEndDate);
             copiedStudExceptTecArrgmnt.expTechEndDate.IsNull = this.expTechEndDate.IsNull;
-            copiedStudExceptTecArrgmnt.description = new StringAttribute(this.description.InformationDomain);
+            copiedStudExceptTecArrgmnt.description = new StringAttribute(0, 100, this.description.InformationDomain);
             copiedStudExceptTecArrgmnt.description.Assign(this.description);
 
             return copiedStudExceptTecArrgmnt;
