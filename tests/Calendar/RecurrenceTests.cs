@@ -30,6 +30,8 @@ namespace SYMETRO.Tests.Calendar
                 Assert.Equal(new DateTime(2021, 9, 13), weekly.GetNextEventDate(new DateTime(2021, 9, 2)));
                 Assert.False(weekly.IsValidDate(new DateTime(2021, 9, 1)));
                 Assert.StartsWith("Occurs every 2 weeks on Monday, Thursday", weekly.ToString());
+                weekly.WeeklyRecurrenceInfo.DaysOfOccurence.Add(DayOfWeek.Tuesday);
+                Assert.Equal(new DateTime(2021, 8, 31), weekly.GetNextEventDate(new DateTime(2021, 8, 30)));
 
                 RecurrenceInfo monthly = new RecurrenceInfo();
                 monthly.Pattern = RecurrencePattern.Monthly;

@@ -62,6 +62,7 @@ namespace SYMETRO.Tests.Persons
             Assert.False(siblings.Valid());
             Assert.Equal("Invalid sibling", siblings.ValidationErrors.Item(0).Message);
             siblings.Remove(again);
+            Assert.False(new Sibling(new Sibling(5)).Valid());
 
             Siblings copied = new Siblings(Siblings());
             copied.Item(1).SiblingPerson = new PersonSummary(Tables.Make("person_id, surname", Tables.Row(10, "Moss")).Rows[0]);

@@ -111,6 +111,9 @@ namespace SYMETRO.Tests.Pupils
             concessions.GetSaveXMLContent(xml);
             transports.GetSaveXMLContent(xml);
             Assert.Equal(2, xml.Count);
+            concessions.ClearChangeFlags();
+            transports.ClearChangeFlags();
+            Assert.False(concessions.Changed() || transports.Changed());
         }
     }
 }

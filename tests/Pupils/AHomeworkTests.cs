@@ -37,6 +37,15 @@ namespace SYMETRO.Tests.Pupils
             Assert.Null(links.GetStudentById(9));
             Assert.Equal("Ash", links.GetStudentById(7).Surname);
             Assert.True(bo.HandedInDateAttribute.IsNull && !links.Changed());
+
+            HomeworkStudentLink cole = new HomeworkStudentLink(new StudentSummary(Tables.Make("ID, Surname", Tables.Row(9, "Cole")).Rows[0])) { Status = HomeworkStudentLinkEnum.New };
+            links.Add(cole);
+            links.Remove(cole);
+            links.Remove(bo);
+            links.Add(bo);
+            links.UndoChanges();
+            Assert.Null(links.GetStudentById(9));
+            Assert.Equal(2, links.Value.Count);
         }
 
         [Fact]

@@ -70,6 +70,21 @@ namespace SYMETRO.Tests.Pupils
         }
 
         [Fact]
+        public void EveryEditedTeachingArrangementIsSavedAndACopyKeepsItsRules()
+        {
+            StudentExceptionalTeachingArrangements arrangements = new StudentExceptionalTeachingArrangements(Tables.Make("stud_eta_id, start_date, description",
+                Tables.Row(1, D(2023, 9, 1), "Tutor"), Tables.Row(2, D(2024, 1, 8), "Ward")));
+            arrangements.Item(0).Description = "Home tutor";
+            arrangements.Item(1).Description = "Hospital";
+            Assert.True(arrangements.Changed());
+            Assert.DoesNotContain("status=\"-1\"", arrangements.GetStudentExceptionalTeachingArrangementXML());
+
+            StudentExceptionalTeachingArrangement copy = arrangements.Item(0).DeepCopyExceptionalTeachingArrangement();
+            copy.ExpTechStartDateAttribute.IsNull = true;
+            Assert.False(copy.Valid());
+        }
+
+        [Fact]
         public void TheRegistrationContextKeepsOnlyTheInactiveGroupsInUse()
         {
             DataTable groups = Tables.Make("base_group_id, code, description, short_name, base_group_type_id, active_state",

@@ -157,8 +157,9 @@ namespace SYMETRO.Tests.Pupils
             doctors.Remove(3);
             Assert.Equal("1 High St", doctors.Item(0).Address);
 
-            StudentAddresses addresses = new StudentAddresses(InformationDomainEnum.StudentAddressDomain, Tables.Make("residence_id, person_id, start_date, address_type_desc", Tables.Row(2, Pupil7, D(2019, 9, 1), "Home")));
+            StudentAddresses addresses = new StudentAddresses(InformationDomainEnum.StudentAddressDomain, Tables.Make("residence_id, person_id, start_date, address_type, address_type_desc", Tables.Row(2, Pupil7, D(2019, 9, 1), "H", "Home")));
             Assert.True(addresses.Valid());
+            Assert.Equal("H", addresses.Item(0).AddressType);
             addresses.Item(0).AddressType = "HOME";
             Assert.False(addresses.Valid());
         }

@@ -19,6 +19,7 @@ namespace SYMETRO.Tests.Pupils
 
             Assert.Equal("Lee", pupil.Surname);
             Assert.Equal("F000000000123", pupil.UPN);
+            Assert.Equal(UPNEnum.UPN, pupil.CurrentUPN);
             Assert.Equal("7A", pupil.RegGroup.Code);
             Assert.Equal("Y7", pupil.YearGroup.Code);
             Assert.Equal("Current", pupil.DFESEnrolmentStatus.Description);
