@@ -5,7 +5,7 @@ namespace SYMETRO.Tests.Programs
 {
     public class ReadAttendanceTests
     {
-        static readonly string Exe = Path.Combine(ProgramRunner.OutputOf("004_ReadAttendance"), "ReadAttendance.exe");
+        static readonly string Exe = Path.Combine(ProgramRunner.OutputOf("ReadAttendance"), "ReadAttendance.exe");
 
         static int Count(string dir, string file, string xpath)
         {

@@ -11,7 +11,7 @@ namespace SYMETRO.Tests.Programs
         static string Run(string jobList)
         {
             string dir = ProgramRunner.NewWorkingDirectory();
-            string output = ProgramRunner.OutputOf("005_FenleTro/src/SYMETROReporting");
+            string output = ProgramRunner.OutputOf("SYMETROReporting");
             ProgramRunner.CopyBuildOutput(output, dir);
             File.WriteAllText(Path.Combine(dir, "examples.json"), jobList);
             ProgramRunner.Run(Path.Combine(dir, "SYMETROReporting.exe"), dir);
