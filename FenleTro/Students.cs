@@ -109,11 +109,11 @@ namespace FenleTro
             // be SuperStarReport or Deserialize throws.
             using (StringReader reader = new StringReader(d.InnerXml))
             {
-                var test = (SuperStarReport)ser.Deserialize(reader);
+                var report = (SuperStarReport)ser.Deserialize(reader);
 
                 // When the report holds no Record elements the list may come back empty or null,
                 // depending on the serializer.
-                students = test.Record;
+                students = report.Record;
                
             }
         }

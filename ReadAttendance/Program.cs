@@ -76,34 +76,34 @@ namespace ReadAttendance
                 Console.WriteLine("Time Taken Login:  " + (end - start).ToString());
 
                 // The login's end time also serves as this fetch's start.
-                XmlDocument libraryElements = Attendance.GetAttendanceRead(Start, End);
+                XmlDocument attendanceMarks = Attendance.GetAttendanceRead(Start, End);
 
                 // Read before Save, so file writing is not counted in the API timing.
                 DateTime end2 = DateTime.Now;
-                libraryElements.Save(@"c:\temp\marks1.xml");
+                attendanceMarks.Save(@"c:\temp\marks1.xml");
 
                 Console.WriteLine("Time Taken via API:  " + (end2 - end).ToString());
 
                 DateTime start2 = DateTime.Now;
-                XmlDocument er = SYMETROReportingEngine.ReportingEngine.Run("NORVELOR_ATTENDANCE_SUBCODE - SAMPLE", Server, Database, User, Password);
+                XmlDocument reportMarks = SYMETROReportingEngine.ReportingEngine.Run("NORVELOR_ATTENDANCE_SUBCODE - SAMPLE", Server, Database, User, Password);
                 DateTime end3 = DateTime.Now;
                 Console.WriteLine("Time Taken via CommandReporter :  " + (end3 - start2).ToString());
-                er.Save(@"c:\temp\marks2.xml");
+                reportMarks.Save(@"c:\temp\marks2.xml");
                 
                 DateTime start4 = DateTime.Now;
-                XmlDocument ert = Attendance.GetChangedAttendanceRead(Start, End);
+                XmlDocument changedMarks = Attendance.GetChangedAttendanceRead(Start, End);
 
                 DateTime end4 = DateTime.Now;
                 Console.WriteLine("Time Taken via Change track :  " + (end4 - start4).ToString());
-                ert.Save(@"c:\temp\marks3.xml");
+                changedMarks.Save(@"c:\temp\marks3.xml");
 
                 DateTime start5 = DateTime.Now;
                 // Covers from midnight today up to now.
-                XmlDocument ertrt = Attendance.GetChangedAttendanceRead(DateTime.Today, DateTime.Now);
+                XmlDocument todaysChangedMarks = Attendance.GetChangedAttendanceRead(DateTime.Today, DateTime.Now);
 
                 DateTime end5 = DateTime.Now;
                 Console.WriteLine("Time Taken via Change track just for today:  " + (end5 - start5).ToString());
-                ertrt.Save(@"c:\temp\marks4.xml");
+                todaysChangedMarks.Save(@"c:\temp\marks4.xml");
 
 
             }

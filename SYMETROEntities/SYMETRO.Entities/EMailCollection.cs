@@ -268,11 +268,11 @@ namespace SYMETRO.Entities
 			bool valid = true;
 			ValidationErrors messages = new ValidationErrors();
 
-			foreach (EMail newEmail in this.Value)
+			foreach (EMail email in this.Value)
 			{
 				// A deleted address is only removed by the save, so it is not checked.
-				if (newEmail.State != EMailState.Deleted)
-					messages.Add(newEmail.Validate());
+				if (email.State != EMailState.Deleted)
+					messages.Add(email.Validate());
 				// Stops at the first address with errors and reports only that address's first
 				// message.
 				valid = messages.Count == 0;
@@ -294,10 +294,10 @@ namespace SYMETRO.Entities
 			bool valid = true;
 			ValidationErrors messages = new ValidationErrors();
 
-			foreach (EMail newEmail in this.Value)
+			foreach (EMail email in this.Value)
 			{
-				if (newEmail.State != EMailState.Deleted)
-					messages.Add(newEmail.Validate());
+				if (email.State != EMailState.Deleted)
+					messages.Add(email.Validate());
 			}
 
 			// Duplicate checks run only when every address is valid on its own, since they read
@@ -353,9 +353,9 @@ namespace SYMETRO.Entities
 		{
 			base.UndoChanges();
 
-			foreach (EMail newEmail in this.Value)
+			foreach (EMail email in this.Value)
 			{
-				newEmail.UndoChanges();
+				email.UndoChanges();
 			}
 		}
 
@@ -364,9 +364,9 @@ namespace SYMETRO.Entities
 		/// </summary>
 		public void ClearChangeFlags()
 		{
-			foreach (EMail newEmail in this.Value)
+			foreach (EMail email in this.Value)
 			{
-				newEmail.ClearChangeFlags();
+				email.ClearChangeFlags();
 			}
 		}
 

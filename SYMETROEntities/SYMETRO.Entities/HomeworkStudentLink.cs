@@ -211,7 +211,7 @@ namespace SYMETRO.Entities
         {
             // The format is 24-hour with seconds, so a date-only value is written with a midnight
             // time.
-            string effectiveEndDateNoTimeFormat = "yyyy-MM-dd HH:mm:ss";
+            string dateTimeFormat = "yyyy-MM-dd HH:mm:ss";
 
             object[] values = new object[6];
 
@@ -226,7 +226,7 @@ namespace SYMETRO.Entities
             }
             else
             {
-                values[2] = this.handedInDate.Value.ToString(effectiveEndDateNoTimeFormat);
+                values[2] = this.handedInDate.Value.ToString(dateTimeFormat);
             }
             values[3] = this.comment;
 
@@ -236,7 +236,7 @@ namespace SYMETRO.Entities
             }
             else
             {
-                values[4] = this.ExtendedDueDate.Value.ToString(effectiveEndDateNoTimeFormat);
+                values[4] = this.ExtendedDueDate.Value.ToString(dateTimeFormat);
             }
             values[5] = this.result;
             

@@ -202,9 +202,9 @@ namespace SYMETRO.Entities
                 }
             }
             // Restored items go to the end, so the original order is not kept.
-            foreach(object linkedConcession in removedList.Keys)
+            foreach(object key in removedList.Keys)
             {
-                List.Add(removedList[linkedConcession]);
+                List.Add(removedList[key]);
             }
             removedList.Clear();
             // Attributes are rolled back after the list is rebuilt, so restored items are reverted

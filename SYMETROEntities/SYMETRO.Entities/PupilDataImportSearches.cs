@@ -59,9 +59,9 @@ namespace SYMETRO.Entities
 			{
 				// Equality is by PersonID only, so a different object with the same id counts as
 				// contained.
-				foreach (PupilDataImportSearch homePhone in this)
+				foreach (PupilDataImportSearch search in this)
 				{
-					if (instance.PersonID == homePhone.PersonID)
+					if (instance.PersonID == search.PersonID)
 						return true;
 				}
 			}

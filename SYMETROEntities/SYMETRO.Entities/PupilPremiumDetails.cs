@@ -86,9 +86,9 @@ namespace SYMETRO.Entities
 
             // Every entry is appended, including those with Status Deleted. The status_id column
             // tells the database what to do with each row.
-            foreach (PupilPremiumDetail eaa in Value)
+            foreach (PupilPremiumDetail detail in Value)
             {
-                eaa.GetSaveXML(xmlParameter);
+                detail.GetSaveXML(xmlParameter);
             }
             return xmlParameter.XMLContent(PupilPremiumDetail.XMLColumnNames());
         }

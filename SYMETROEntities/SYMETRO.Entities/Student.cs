@@ -2148,23 +2148,23 @@ namespace SYMETRO.Entities
             {
                 // Returns "0" when no earlier history at a school with status "S" has an admission
                 // number. Otherwise it gives the number from the one with the latest admission
-                // date; latestDOL holds that admission date.
+                // date; latestDOA holds that admission date.
                 string adNo = "0";
-                DateTime latestDOL = DateTime.MinValue;
+                DateTime latestDOA = DateTime.MinValue;
                 foreach (StudentSchoolHistory SH in this.SchoolHistories.Value)
                 {
                     if (SH.Current == "F")
                     {
                         if (SH.School.Status == "S")
                         {
-                            if (SH.DOA > latestDOL)
+                            if (SH.DOA > latestDOA)
                             {
                                 if (!SH.DOAAttribute.IsNull)
                                 {
                                     if (!"".Equals(SH.AdmissionNumber))
                                     {
                                         adNo = SH.AdmissionNumber;
-                                        latestDOL = SH.DOA;
+                                        latestDOA = SH.DOA;
                                     }
                                 }
                             }

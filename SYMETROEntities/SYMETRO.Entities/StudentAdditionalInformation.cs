@@ -222,40 +222,40 @@ namespace SYMETRO.Entities
 			copyThis.copyTo(this);
 		}
 
-		private void copyTo(StudentAdditionalInformation copyThis)
+		private void copyTo(StudentAdditionalInformation target)
 		{
 
-			copyThis.ConnexionsAssent = this.ConnexionsAssent;
-			copyThis.Yssa = this.Yssa;
-			copyThis.ServiceChildrenEducationIndicator = this.ServiceChildrenEducationIndicator;
-			copyThis.SourceofServiceChildren = this.SourceofServiceChildren;
-			copyThis.DateOfAdmission = this.DateOfAdmission;
-			copyThis.DateOfBirth = this.DateOfBirth;
-			copyThis.DateOfDeath = this.DateOfDeath;
-			copyThis.DateOfLeaving = this.DateOfLeaving;
-			copyThis.EffectiveDate = this.EffectiveDate;		
-			copyThis.HistoryLoaded = this.HistoryLoaded;
-			copyThis.InCareDetails = this.inCareDetails;
-			copyThis.LEATransport = this.LEATransport;
-			copyThis.JSAIncomeSupport = this.JSAIncomeSupport;
-			copyThis.Meals = this.Meals;
-			copyThis.OnRollRanges = this.OnRollRanges;
-			copyThis.PersonID = this.PersonID;
-			copyThis.Recoupment = this.Recoupment;
-			copyThis.RecoupmentId = this.RecoupmentId;
-			copyThis.RecoupmentLeaDescription = this.RecoupmentLeaDescription; 
-			copyThis.Route = this.Route;
-			copyThis.TravelModes = this.TravelModes;
-			copyThis.FreeMealDetails = this.FreeMealDetails;
-			copyThis.FreeSchoolMilkDetails = this.FreeSchoolMilkDetails;
-			copyThis.ChildProtectionRecords = this.ChildProtectionRecords;
-			copyThis.StudentDisabilities = this.StudentDisabilities;
-			copyThis.freeSchoolTransport = this.FreeSchoolTransport;
-			copyThis.learnerSupports = this.LearnerSupports;
-			copyThis.pupilPremiums = this.pupilPremiums;
-			copyThis.employments = this.employments;
-			copyThis.StudentSummary = this.StudentSummary;
-			copyThis.serviceChildernConcerns = this.ServiceChildernConcerns;
+			target.ConnexionsAssent = this.ConnexionsAssent;
+			target.Yssa = this.Yssa;
+			target.ServiceChildrenEducationIndicator = this.ServiceChildrenEducationIndicator;
+			target.SourceofServiceChildren = this.SourceofServiceChildren;
+			target.DateOfAdmission = this.DateOfAdmission;
+			target.DateOfBirth = this.DateOfBirth;
+			target.DateOfDeath = this.DateOfDeath;
+			target.DateOfLeaving = this.DateOfLeaving;
+			target.EffectiveDate = this.EffectiveDate;		
+			target.HistoryLoaded = this.HistoryLoaded;
+			target.InCareDetails = this.inCareDetails;
+			target.LEATransport = this.LEATransport;
+			target.JSAIncomeSupport = this.JSAIncomeSupport;
+			target.Meals = this.Meals;
+			target.OnRollRanges = this.OnRollRanges;
+			target.PersonID = this.PersonID;
+			target.Recoupment = this.Recoupment;
+			target.RecoupmentId = this.RecoupmentId;
+			target.RecoupmentLeaDescription = this.RecoupmentLeaDescription; 
+			target.Route = this.Route;
+			target.TravelModes = this.TravelModes;
+			target.FreeMealDetails = this.FreeMealDetails;
+			target.FreeSchoolMilkDetails = this.FreeSchoolMilkDetails;
+			target.ChildProtectionRecords = this.ChildProtectionRecords;
+			target.StudentDisabilities = this.StudentDisabilities;
+			target.freeSchoolTransport = this.FreeSchoolTransport;
+			target.learnerSupports = this.LearnerSupports;
+			target.pupilPremiums = this.pupilPremiums;
+			target.employments = this.employments;
+			target.StudentSummary = this.StudentSummary;
+			target.serviceChildernConcerns = this.ServiceChildernConcerns;
 		}
 
 		/// <summary>

@@ -1194,10 +1194,10 @@ namespace SYMETRO.Entities
 				return null;
 			}
 
-			string letter = SystemConfigurationCache.LocaleCode;
+			string localeCode = SystemConfigurationCache.LocaleCode;
 			foreach(Country country in CountryUks)
 			{
-				if(country.Code.StartsWith(letter.Substring(0,1)))
+				if(country.Code.StartsWith(localeCode.Substring(0,1)))
 				{
 					return country;
 				}

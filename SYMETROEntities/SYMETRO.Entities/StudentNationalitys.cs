@@ -201,11 +201,11 @@ namespace SYMETRO.Entities
 		{
 			// Temporary IDs count down from -1 and skip any already in use, keeping them apart
 			// from positive database IDs; with IDs -1 and -2 present it returns -3.
-			for (int guidCandidate = -1; guidCandidate > int.MinValue; guidCandidate--)
+			for (int idCandidate = -1; idCandidate > int.MinValue; idCandidate--)
 			{
-				if (this.IndexOf(guidCandidate) < 0)
+				if (this.IndexOf(idCandidate) < 0)
 				{
-					return guidCandidate;
+					return idCandidate;
 				}
 			}
 			throw new Exception("Unique nationality ID cannot be generated");

@@ -191,7 +191,7 @@ namespace SYMETRO.Entities
 		{
 			// Has side effects: it moves EntityStatus between Unchanged and Updated to follow the
 			// attribute flags, but New and Deleted are left alone.
-			bool buttonChanged = false;
+			bool statusChanged = false;
 			if (AbstractAttribute.Changed(this) && this.EntityStatus == EnumNewcomerStatus.Unchanged)
 			{
 				this.EntityStatus = EnumNewcomerStatus.Updated;
@@ -203,11 +203,11 @@ namespace SYMETRO.Entities
 
 			if (this.EntityStatus != EnumNewcomerStatus.Unchanged)
 			{
-				buttonChanged = true;
+				statusChanged = true;
 			}
 			// Non-short-circuit OR; true for attribute changes or for any status other than
 			// Unchanged.
-			return (AbstractAttribute.Changed(this) | buttonChanged);
+			return (AbstractAttribute.Changed(this) | statusChanged);
 		}
 		#endregion
 	}

@@ -632,11 +632,11 @@ namespace SYMETRO.Entities
 
 		public XmlElement ToXml(XmlDocument document)
 		{
-			XmlElement personelement = document.CreateElement("phones");
+			XmlElement phonesElement = document.CreateElement("phones");
 			foreach(Telephone telephone in this.Value){
-				personelement.AppendChild(telephone.ToXml(document));
+				phonesElement.AppendChild(telephone.ToXml(document));
 			}
-			return personelement;
+			return phonesElement;
 		}
 		
 		public string GetTelephonesSaveXML()

@@ -49,10 +49,10 @@ namespace SYMETRO.Entities
 		/// </summary>
 		public bool Changed()
 		{	
-			bool valid = false;
+			bool changed = false;
 			foreach(TidyAddressRule tidyRule in Value)
-				valid = valid || tidyRule.Changed();
-			return valid;
+				changed = changed || tidyRule.Changed();
+			return changed;
 		}
 		public override void UndoChanges()
 		{
