@@ -24,7 +24,7 @@ namespace SYMETRO.Entities
 		/// <summary>
 		/// Year group is limited to 0 to 10 characters, and admission number to 0 to 6.
 		/// </summary>
-		protected StringAttribute yearGroup = new StringAttribute((int)0, (int)10, InformationDomainEnum.StoredPupilAttribute);
+		protected StringAttribute yearGroup = new StringAttribute(0, 10, InformationDomainEnum.StoredPupilAttribute);
 		public StringAttribute YearGroupAttribute
 		{
 			get {return yearGroup;}
@@ -36,7 +36,7 @@ namespace SYMETRO.Entities
 			get {return house;}
 		}
 	
-		protected StringAttribute admissionNumber = new StringAttribute((int)0, (int)6, InformationDomainEnum.StoredPupilAttribute);
+		protected StringAttribute admissionNumber = new StringAttribute(0, 6, InformationDomainEnum.StoredPupilAttribute);
 		public StringAttribute AdmissionNumberAttribute
 		{
 			get {return admissionNumber;}
@@ -184,8 +184,8 @@ namespace SYMETRO.Entities
 		// Initialise attributes.
 		private void initialiseAttributes()
 		{
-			((EntityAttribute)this.regGroup).TypeOfBindingUsedWhenReading = EntityAttribute.enumEntityAttributeBinding.Basic;
-			((EntityAttribute)this.house).TypeOfBindingUsedWhenReading = EntityAttribute.enumEntityAttributeBinding.Basic;
+			this.regGroup.TypeOfBindingUsedWhenReading = EntityAttribute.enumEntityAttributeBinding.Basic;
+			this.house.TypeOfBindingUsedWhenReading = EntityAttribute.enumEntityAttributeBinding.Basic;
 			((AbstractAttribute)this.surname).ReadOnly = true;
 			((AbstractAttribute)this.forename).ReadOnly = true;
 			((AbstractAttribute)this.gender).ReadOnly = true;

@@ -35,8 +35,8 @@ namespace SYMETRO.Entities {
         /// </summary>
         public DataSummary( int tableId, DataTableCollection tables ){
             activeTable = tableId;
-            readHeader((DataTable)tables[activeTable]);
-            processControlData((DataTable)tables[++activeTable]);
+            readHeader(tables[activeTable]);
+            processControlData(tables[++activeTable]);
             foreach( DataSummarySection section in Sections){
                 activeTable++;
                 section.Data = tables[activeTable];

@@ -57,7 +57,7 @@ namespace SYMETRO.Entities
 		/// <returns></returns>
 		public int Add(HomeworkStudentLink item)
 		{
-			return((System.Collections.IList)Value).Add(item);
+			return Value.Add(item);
 		}
 
         public HomeworkStudentLink GetStudentById(int studentID)

@@ -69,7 +69,7 @@ namespace SYMETRO.Entities
             int lcposition= WEEK_LENGTH + dayofweek;
             // Any length other than 14 gives false, so no index outside the string is read.
             return (WeekPattern.Value.Length == 14 &&
-                    (WeekPattern.Value[ucposition] == (char)'S' || WeekPattern.Value[lcposition] == (char)'S'));
+                    (WeekPattern.Value[ucposition] == 'S' || WeekPattern.Value[lcposition] == 'S'));
 
         }
 

@@ -1589,7 +1589,7 @@ namespace SYMETRO.Entities
 
             if (!dateOfAdmission.IsNull && !dfesEnrolmentStatus.IsNull)
             {
-                if ((this.DateOfAdmission > DateTime.Today) && (this.DFESEnrolmentStatus as DFESEnrolmentStatus).Code != "Future")
+                if ((this.DateOfAdmission > DateTime.Today) && this.DFESEnrolmentStatus.Code != "Future")
                 {
                     this.ValidationErrors.Add(new ValidationError(message, "", null));
                     blnValid = false;
@@ -1635,7 +1635,7 @@ namespace SYMETRO.Entities
                 string oriStatusCode = originalStatus.Code;
                 // This assumes the new status is set. The status attribute is required, so the
                 // required-field check normally catches an empty value.
-                string newStatusCode = (this.DFESEnrolmentStatus as DFESEnrolmentStatus).Code;
+                string newStatusCode = this.DFESEnrolmentStatus.Code;
 
                 switch (oriStatusCode)
                 {
@@ -2182,7 +2182,7 @@ namespace SYMETRO.Entities
         public void UpdateCurrentSchoolHistory()
         {
             this.SchoolHistoryDetails.UpdateCurrentSchoolHistory(dateOfAdmission,
-                                                                 this.DFESEnrolmentStatus as DFESEnrolmentStatus);
+                                                                 this.DFESEnrolmentStatus);
         }
 
         public SchoolHistoryDetails SchoolHistoryDetails

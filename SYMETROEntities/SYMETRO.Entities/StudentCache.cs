@@ -991,8 +991,8 @@ namespace SYMETRO.Entities
 				return NcorYearGroupAsOnAge;
 			}
 			//Lets figure out the year
-			int month = (int)(admissionDate.Month);
-			year = (int)(admissionDate.Year);
+			int month = admissionDate.Month;
+			year = admissionDate.Year;
 			//if the admisionDate month is equals to or later than the NCYearStart month, 
 			// the years are the same, otherwise decrement by 1.
 

@@ -153,9 +153,9 @@ namespace SYMETRO.Entities
 											// The three enrolment statuses are looked up from the
 											// cache for each overlapping pair and compared by
 											// reference below.
-											DFESEnrolmentStatus onRoll = LookupCache.DFESEnrolmentStatuses.ItemByCode((string)DfeCodes.DfeEnrolmentStatus.OnRoll) as DFESEnrolmentStatus;
-											DFESEnrolmentStatus main = LookupCache.DFESEnrolmentStatuses.ItemByCode((string)DfeCodes.DfeEnrolmentStatus.Main) as DFESEnrolmentStatus;
-											DFESEnrolmentStatus subsidiary = LookupCache.DFESEnrolmentStatuses.ItemByCode((string)DfeCodes.DfeEnrolmentStatus.Subsidiary) as DFESEnrolmentStatus;
+											DFESEnrolmentStatus onRoll = LookupCache.DFESEnrolmentStatuses.ItemByCode(DfeCodes.DfeEnrolmentStatus.OnRoll) as DFESEnrolmentStatus;
+											DFESEnrolmentStatus main = LookupCache.DFESEnrolmentStatuses.ItemByCode(DfeCodes.DfeEnrolmentStatus.Main) as DFESEnrolmentStatus;
+											DFESEnrolmentStatus subsidiary = LookupCache.DFESEnrolmentStatuses.ItemByCode(DfeCodes.DfeEnrolmentStatus.Subsidiary) as DFESEnrolmentStatus;
 
 											if (history.RollMode == onRoll)
 											{
@@ -164,17 +164,17 @@ namespace SYMETRO.Entities
 												{
                                                         switch (otherHistory.RollMode.Code)
                                                         {
-                                                            case (string)DfeCodes.DfeEnrolmentStatus.OnRoll:
+                                                            case DfeCodes.DfeEnrolmentStatus.OnRoll:
                                                                 ValidationErrors.Add(new ValidationError("More than one school is marked as 'On Roll' at a point in time", "student.validateSchoolHistory", otherHistory));
                                                                 result = false;
                                                                 break;
 
-                                                            case (string)DfeCodes.DfeEnrolmentStatus.Main:
+                                                            case DfeCodes.DfeEnrolmentStatus.Main:
                                                                 result = false;
                                                                 ValidationErrors.Add(new ValidationError("A school is marked as 'On Roll' at the same time as another school is maked as 'Main'.", "student.validateSchoolHistory", otherHistory));
                                                                 break;
 
-                                                            case  (string)DfeCodes.DfeEnrolmentStatus.Subsidiary:
+                                                            case DfeCodes.DfeEnrolmentStatus.Subsidiary:
                                                                 result = false;
                                                                 ValidationErrors.Add(new ValidationError("A school is marked as 'On Roll' at the same time as another school is maked as 'Subsiduary'.", "student.validateSchoolHistory", otherHistory));
                                                                 break;

@@ -221,16 +221,16 @@ namespace SYMETRO.Entities
 		protected override void setInformationDomain()
 		{
 			personID.InformationDomain = InformationDomainEnum.Undefined;
-			surname.InformationDomain = (InformationDomainEnum)InformationDomainEnum.domainSE0003;
-			forename.InformationDomain = (InformationDomainEnum)InformationDomainEnum.domainSE0003;
-			middleName.InformationDomain = (InformationDomainEnum)InformationDomainEnum.domainSE0003;
-			chosenName.InformationDomain = (InformationDomainEnum)InformationDomainEnum.domainSE0003;
-			legalSurname.InformationDomain = (InformationDomainEnum)InformationDomainEnum.domainSE0003;
-			title.InformationDomain = (InformationDomainEnum)InformationDomainEnum.domainSE0003;
-			gender.InformationDomain = (InformationDomainEnum)InformationDomainEnum.domainSE0003;
-			role.InformationDomain = (InformationDomainEnum)InformationDomainEnum.domainSE0003;
+			surname.InformationDomain = InformationDomainEnum.domainSE0003;
+			forename.InformationDomain = InformationDomainEnum.domainSE0003;
+			middleName.InformationDomain = InformationDomainEnum.domainSE0003;
+			chosenName.InformationDomain = InformationDomainEnum.domainSE0003;
+			legalSurname.InformationDomain = InformationDomainEnum.domainSE0003;
+			title.InformationDomain = InformationDomainEnum.domainSE0003;
+			gender.InformationDomain = InformationDomainEnum.domainSE0003;
+			role.InformationDomain = InformationDomainEnum.domainSE0003;
 
-			if(dateOfAdmission.InformationDomain == (InformationDomainEnum)InformationDomainEnum.Undefined)
+			if(dateOfAdmission.InformationDomain == InformationDomainEnum.Undefined)
 			{
 				dateOfAdmission.InformationDomain = InformationDomainEnum.domainSE0004;
 			}
