@@ -327,7 +327,7 @@ namespace SYMETRO.Entities
 								valid = false;
 							}
 							//check primary
-							if (loopEmail.Primary != null && loopEmail.Primary.Code == "T" && email.Primary.Code == loopEmail.Primary.Code)
+							if (loopEmail.Primary != null && loopEmail.Primary.Code == EMAIL_IS_PRIMARY && email.Primary.Code == loopEmail.Primary.Code)
 							{
 								messages.Add( new ValidationError(string.Format("An email is already set as primary"), "email.validateTelephone", email));
 								valid = false;

@@ -143,7 +143,7 @@ namespace SYMETRO.Entities
       linkedConcessions = new LinkedConcessions(dataSet.Tables[TABLE_CONCESSION]);
 
       // The transport table is optional; with only two tables the existing collection is kept.
-      if(dataSet.Tables.Count>2)
+      if(dataSet.Tables.Count>TABLE_TRANSPORT)
         linkedFeesTransports = new LinkedFeesTransports(dataSet.Tables[TABLE_TRANSPORT]);
 
       // Freshly loaded values count as the baseline, so Changed() reports false straight after

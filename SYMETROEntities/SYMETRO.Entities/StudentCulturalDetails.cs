@@ -170,9 +170,9 @@ namespace SYMETRO.Entities
 		private void Initialise( DataSet data, BaseGroups baseGroups )
 		{
 			if( baseGroups != null )
-				LoadGroups( data.Tables[0], baseGroups ) ;
+				LoadGroups( data.Tables[TABLE_MEMBERSHIP], baseGroups ) ;
 			else
-				LoadGroups( data.Tables[0] ) ;
+				LoadGroups( data.Tables[TABLE_MEMBERSHIP] ) ;
 		}
 		private void LoadGroups( DataTable data, BaseGroups memBaseGroups )
 		{

@@ -26,10 +26,10 @@ namespace SYMETRO.Entities
 			}
 		}
 		/// <summary>
-		/// This starts with domain 0, and setInformationDomain below assigns the real
+		/// This starts with domain NotSet, and setInformationDomain below assigns the real
 		/// StudentEnrolmentStatus domain.
 		/// </summary>
-		private EntityAttribute enrolStatus = new EntityAttribute(0,new AbstractCollectionReference(LookupCache.GetDFESEnrolmentStatuses));
+		private EntityAttribute enrolStatus = new EntityAttribute(InformationDomainEnum.NotSet,new AbstractCollectionReference(LookupCache.GetDFESEnrolmentStatuses));
 		public readonly StringAttribute ProviderStatusAttribute = new StringAttribute(InformationDomainEnum.StudentEnrolmentStatus);
 		
 		

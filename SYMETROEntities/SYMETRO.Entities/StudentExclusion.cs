@@ -238,8 +238,8 @@ namespace SYMETRO.Entities {
 		protected DateAttribute appealReinstatementDate = new DateAttribute(Cache.DBMinDate, Cache.DBMaxDate, SystemInformation.Exclusions);		
 		protected StringAttribute exclusionComments = new StringAttribute(0, 500, SystemInformation.Exclusions);		
 		protected StringAttribute agencyInvolved = new StringAttribute(0, 100, SystemInformation.Exclusions);		
-		protected StringAttribute academicYear = new StringAttribute(true, (InformationDomainEnum)0);
-		protected StringAttribute term = new StringAttribute(true, (InformationDomainEnum)0);
+		protected StringAttribute academicYear = new StringAttribute(true, InformationDomainEnum.NotSet);
+		protected StringAttribute term = new StringAttribute(true, InformationDomainEnum.NotSet);
 		protected DateAttribute committeeDate = new DateAttribute(Cache.DBMinDate, Cache.DBMaxDate, 
 			SystemInformation.Exclusions);
 
@@ -252,7 +252,7 @@ namespace SYMETRO.Entities {
 			SystemInformation.Exclusions);
 
 		protected BoolAttribute parttimeExclusion = new BoolAttribute(SystemInformation.Exclusions);
-		protected DoubleAttribute exclusionDaysInCurrentYear = new DoubleAttribute((InformationDomainEnum)0);
+		protected DoubleAttribute exclusionDaysInCurrentYear = new DoubleAttribute(InformationDomainEnum.NotSet);
 
 		public AttributesCollection Attributes	{get {return attributes;}}
 		public IntegerAttribute ExclusionIDAttribute	{get {return exclusionID;}}
