@@ -1075,7 +1075,7 @@ namespace SYMETRO.Entities
 			OnRollRanges.CopyTo( dest.OnRollRanges ) ;
 			dest.historyLoaded = historyLoaded ;
 			dest.EffectiveDate = EffectiveDate ;
-			// [[bf00052861]] don't clear change flags when changed, so that buildup
+			// don't clear change flags when changed, so that buildup
 			// will continue as desired, audit where necessary etc.
 			if ( !Changed() ) 
 			{

@@ -821,7 +821,7 @@ namespace SYMETRO.Entities
 		/// Validates all date ranges
 		/// </summary>
 		/// <returns>Validation result</returns>
-		/// BR 9489 We need to be able to ignore the "early" part of the History - use this new method.
+		/// We need to be able to ignore the "early" part of the History - use this new method.
 		public DateRangeValidation Valid()
 		{
 			return Valid(Cache.DBMinDate);
@@ -834,7 +834,7 @@ namespace SYMETRO.Entities
 		/// and that the memberships for any particular collection are contiguous
 		/// </summary>
 		/// <returns>Validation result</returns>
-		/// BR 9489 We need to be able to ignore the "early" part of the History
+		/// We need to be able to ignore the "early" part of the History
 		public DateRangeValidation Valid(DateTime dtIgnoreBefore)
 		{
 			DateTime maxDate = Cache.DBMaxDate;

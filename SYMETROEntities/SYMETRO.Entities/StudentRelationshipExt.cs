@@ -26,7 +26,7 @@ namespace SYMETRO.Entities
 		protected EntityAttribute contactPrioritySource = new EntityAttribute(InformationDomainEnum.StudentDetails, new AbstractCollectionReference(LookupCache.GetContactPrioritySources));
 		protected BoolAttribute electronicCommunication = new BoolAttribute(InformationDomainEnum.StudentContacts);
 
-		// CT001 Added electronic bill attributes.
+		// Electronic bill attributes.
 
 		private BoolAttribute emailBills = new BoolAttribute(InformationDomainEnum.StudentContacts);
 		private BoolAttribute billPayer = new BoolAttribute(InformationDomainEnum.StudentContacts); 
@@ -136,7 +136,7 @@ namespace SYMETRO.Entities
 			contactPrioritySource.Value = studentRelationshipExt.contactPrioritySource.Value;
 			electronicCommunication.Value = studentRelationshipExt.electronicCommunication.Value;
 
-			// UPD001 - Required as a clone is actually a clone of a clone
+			// Required as a clone is actually a clone of a clone
 			this.Student = studentRelationshipExt.Student;
 
 			// Status is copied last so the values set above do not leave the copy looking changed
