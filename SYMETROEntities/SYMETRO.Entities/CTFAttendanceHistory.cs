@@ -197,9 +197,7 @@ namespace SYMETRO.Entities
 			}
 			else
 			{
-				AttributesCollection tempCollection = new AttributesCollection(owner);
-
-				return(tempCollection.GetName(attribute));
+				return(new AttributesCollection(owner).GetName(attribute));
 			}
 		}
 
@@ -313,8 +311,7 @@ namespace SYMETRO.Entities
 
 		public static string[] GetSaveXMLColumnNames()
 		{
-			string[] columns = new string[] { "attendance_history_id", "person_id", "year", "school_id", "sessions_possible", "sessions_attended", "sessions_unauthorised", "sessions_authorised", "status" };
-			return columns;
+			return new string[] { "attendance_history_id", "person_id", "year", "school_id", "sessions_possible", "sessions_attended", "sessions_unauthorised", "sessions_authorised", "status" };
 		}
 	}
 }

@@ -62,11 +62,9 @@ namespace SYMETRO.Entities
 
         public HomeworkStudentLink GetStudentById(int studentID)
         {
-            HomeworkStudentLink retStudent = null;
             if (this.Value.Count > 0)
             {
-              retStudent = this.Value.Cast<HomeworkStudentLink>().FirstOrDefault(student => student.ID == studentID);
-              return retStudent;
+              return this.Value.Cast<HomeworkStudentLink>().FirstOrDefault(student => student.ID == studentID);
             }
             return null;
         }

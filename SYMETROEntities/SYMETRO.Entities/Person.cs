@@ -260,18 +260,17 @@ namespace SYMETRO.Entities
         protected string CalcAge(DateTime effectiveDate)
         {
             string ageStr = "";
-            DateTime dtEffDate =effectiveDate;
 
-            if (!dateOfBirth.IsNull && dateOfBirth.Value != DateTime.MinValue && dtEffDate > dateOfBirth.Value)
+            if (!dateOfBirth.IsNull && dateOfBirth.Value != DateTime.MinValue && effectiveDate > dateOfBirth.Value)
             {
                 // Counts calendar years, then corrects for months and days not yet reached.
                 // Example: birth on day 20 of month 3 and effective date on day 10 of month 1, 14
                 // years later. Years are 14 and months are -2. The day difference is negative, so
                 // months become -3. Months are below zero, so the result is 13 years and 9 months.
-                int age = dtEffDate.Year - dateOfBirth.Value.Year;
-                int months = dtEffDate.Month - dateOfBirth.Value.Month;
+                int age = effectiveDate.Year - dateOfBirth.Value.Year;
+                int months = effectiveDate.Month - dateOfBirth.Value.Month;
                 // A month only counts once its day of month has been reached.
-                if ((dtEffDate.Day - dateOfBirth.Value.Day) < 0)
+                if ((effectiveDate.Day - dateOfBirth.Value.Day) < 0)
                     months = months - 1;
                 if (months < 0)
                 {

@@ -188,8 +188,7 @@ namespace SYMETRO.Entities
 			{
 				// The monthly rule always moves forward by EveryMonth, so stepping back the same
 				// number of months first lets the first occurrence fall in currDate's own month.
-				int d = 0 - this.MonthlyRecurrenceInfo.EveryMonth;
-				currDate = this.MonthlyRecurrenceInfo.GetNextEventDate(currDate.AddMonths(d));
+				currDate = this.MonthlyRecurrenceInfo.GetNextEventDate(currDate.AddMonths(-this.MonthlyRecurrenceInfo.EveryMonth));
 			}
 			else
 			{

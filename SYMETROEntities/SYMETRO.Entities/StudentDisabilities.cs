@@ -133,8 +133,7 @@ namespace SYMETRO.Entities
         /// <returns></returns>
         public int Add(StudentDisability item)
         {
-            int index = base.Add(item);
-            return index;
+            return base.Add(item);
         }
 
         /// <summary>

@@ -50,8 +50,7 @@ namespace SYMETRO.Entities
             get 
             { 
                 // Null when the type is unset or is not a LookUpType.
-                LookUpType studentDisabilityType = m_StudentDisabilityTypeAttribute.Value as LookUpType;
-                return studentDisabilityType;
+                return m_StudentDisabilityTypeAttribute.Value as LookUpType;
             }
         }
 

@@ -607,7 +607,6 @@ namespace SYMETRO.Entities
 		/// </summary>
 		public string GetLessonInformation()
 		{
-			string result;
 			StringBuilder resultText = new StringBuilder();
 			string lesson = event_instance.Description;
 			string group = group_description.Value;
@@ -619,8 +618,7 @@ namespace SYMETRO.Entities
 			}
 			resultText.Append(lesson);
 
-			result = resultText.ToString();
-			return result;
+			return resultText.ToString();
 		}
 		#endregion Public Methods
 

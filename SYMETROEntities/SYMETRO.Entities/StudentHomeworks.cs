@@ -72,9 +72,8 @@ namespace SYMETRO.Entities
 		/// <returns>homework</returns>
 		public StudentHomework GetHomeworkById(int homeworkId)
 		{
-			StudentHomework getHomework = (from StudentHomework homework in Value 
+			return (from StudentHomework homework in Value 
 				where homework.ID == homeworkId select homework).FirstOrDefault();
-			return getHomework;
 		}
 
 		/// <summary>

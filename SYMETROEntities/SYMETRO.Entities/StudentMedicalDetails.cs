@@ -90,9 +90,8 @@ namespace SYMETRO.Entities
 		{
 			get
 			{
-				object dietaryNeed = dietaryNeeds.Value;
 				// The as cast returns null if the attribute holds some other type.
-				return dietaryNeed as DietaryNeeds;
+				return dietaryNeeds.Value as DietaryNeeds;
 			}
 			set
 			{
@@ -112,8 +111,7 @@ namespace SYMETRO.Entities
 		{
 			get
 			{
-				object paramedicalSupport = paramedicalSupports.Value;
-				return paramedicalSupport as ParamedicalSupports;
+				return paramedicalSupports.Value as ParamedicalSupports;
 			}
 			set
 			{

@@ -513,8 +513,7 @@ namespace SYMETRO.Entities
 
 			// The base group ID is compared as a string against the row's base_group_id text. The
 			// first match wins; with no match, null is returned.
-			BaseGroup baseGroupForMembership = memBaseGroups.Cast<BaseGroup>().FirstOrDefault(baseGrp => baseGrp.BaseGroupIdAttribute.Value.ToString() == baseGroupId);
-			return baseGroupForMembership;
+			return memBaseGroups.Cast<BaseGroup>().FirstOrDefault(baseGrp => baseGrp.BaseGroupIdAttribute.Value.ToString() == baseGroupId);
 		}
 
 		/// <summary>
