@@ -46,8 +46,8 @@ namespace SYMETRO.Entities
             // database assigns a real one.
             if (ID == 0)
                 ID = GetNextAddressId();
-            ((AbstractAttribute)postcode).ValidationDelegate += new Valid(postcodeValidator);
-            ((AbstractAttribute)country).ValidationDelegate += new Valid(countryValidator);
+            postcode.ValidationDelegate += new Valid(postcodeValidator);
+            country.ValidationDelegate += new Valid(countryValidator);
         }
 
         /// <summary>
@@ -733,7 +733,7 @@ namespace SYMETRO.Entities
         private bool postcodeValidator()
         {
             // Check for null or empty string before checking for a valid postcode
-            if ( ((AbstractAttribute)postcode).IsNull || Postcode == "" )
+            if ( postcode.IsNull || Postcode == "" )
                 return true;
 
 		    bool valid = true;
@@ -742,7 +742,7 @@ namespace SYMETRO.Entities
             // below relies on.
             if ( ! ValidatePostcode(ref postc, Country, ref isBFPO))
             {
-			    ((AbstractAttribute)PostcodeAttribute).ValidationFailureDescription = "{0} - Invalid postcode value";
+			    PostcodeAttribute.ValidationFailureDescription = "{0} - Invalid postcode value";
 				valid = false;
 			}
 			else
@@ -753,7 +753,7 @@ namespace SYMETRO.Entities
 					PostcodeAttribute.Value = postc;
 				valid = true;
 			}
-			((AbstractAttribute)country).Required = !isBFPO;
+			country.Required = !isBFPO;
             return valid;
         }
 
@@ -850,12 +850,12 @@ namespace SYMETRO.Entities
         private bool countryValidator()
         {
             // Initialise his attribute
-            ((AbstractAttribute)country).ValidationFailureDescription = "";
+            country.ValidationFailureDescription = "";
 
 			// A missing country is only an error when the postcode is not BFPO.
 			if (null == Country && !validBFPO(Postcode))
 				{
-				((AbstractAttribute)country).ValidationFailureDescription = "Country must be specified";
+				country.ValidationFailureDescription = "Country must be specified";
                 return false;
             }
             

@@ -186,10 +186,10 @@ namespace SYMETRO.Entities
 		{
 			this.regGroup.TypeOfBindingUsedWhenReading = EntityAttribute.enumEntityAttributeBinding.Basic;
 			this.house.TypeOfBindingUsedWhenReading = EntityAttribute.enumEntityAttributeBinding.Basic;
-			((AbstractAttribute)this.surname).ReadOnly = true;
-			((AbstractAttribute)this.forename).ReadOnly = true;
-			((AbstractAttribute)this.gender).ReadOnly = true;
-			((AbstractAttribute)this.yearGroup).ReadOnly = true;
+			this.surname.ReadOnly = true;
+			this.forename.ReadOnly = true;
+			this.gender.ReadOnly = true;
+			this.yearGroup.ReadOnly = true;
 		}
 
 		// Used internally by SqlBinding to populate the entity with attribute values.

@@ -128,11 +128,11 @@ namespace SYMETRO.Entities
 		{
 			this.attributes = new AttributesCollection(this);
 
-			((AbstractAttribute)feesTransportsType).Required = true;
-			((AbstractAttribute)startDate).Required = true;
+			feesTransportsType.Required = true;
+			startDate.Required = true;
 
-			((AbstractAttribute)startDate).ValidationDelegate += new Valid(validateStartDate);
-			((AbstractAttribute)endDate).ValidationDelegate += new Valid(validateEndDate);
+			startDate.ValidationDelegate += new Valid(validateStartDate);
+			endDate.ValidationDelegate += new Valid(validateEndDate);
 
 		}
 		
@@ -143,8 +143,8 @@ namespace SYMETRO.Entities
 		private bool validateStartDate()
 		{
 			bool isValid = true;
-			if (((AbstractAttribute)startDate).IsNull) return isValid;
-			if(!((AbstractAttribute)endDate).IsNull && (this.StartDate > this.EndDate))
+			if (startDate.IsNull) return isValid;
+			if(!endDate.IsNull && (this.StartDate > this.EndDate))
 			{
 				startDate.ValidationFailureDescription = Cache.UserInterfaceLabel(START_DATE_ERR_MESSAGE);
 				isValid = false;
@@ -160,9 +160,9 @@ namespace SYMETRO.Entities
 		{
 			bool isValid = true;
 
-			if(((AbstractAttribute)endDate).IsNull) return isValid;
+			if(endDate.IsNull) return isValid;
 
-			if(!((AbstractAttribute)startDate).IsNull && (this.StartDate > this.EndDate))
+			if(!startDate.IsNull && (this.StartDate > this.EndDate))
 			{
 				endDate.ValidationFailureDescription = Cache.UserInterfaceLabel(END_DATE_ERR_MESSAGE);
 				isValid = false;

@@ -226,7 +226,7 @@ namespace SYMETRO.Entities
                                     Forename.Trim().Length > 0 ||
                                     Surname.Trim().Length > 0 ||
                                     SurnameForename.Trim().Length > 0 ||
-                                    ((AbstractAttribute)dob).IsNull == false || Gender.Trim().Length > 0) ? TagID : (Object)null));
+                                    dob.IsNull == false || Gender.Trim().Length > 0) ? TagID : (Object)null));
         }
 
         /// <summary>
