@@ -821,8 +821,8 @@ namespace SYMETRO.Entities
                         }
                     }
                 }
-                // Pairwise duplicate search that compares each live event with every later one. It
-                // runs only if every earlier check passed, and it stops at the first duplicate, so
+                // Pairwise duplicate search that compares each live event with every later live one.
+                // It runs only if every earlier check passed, and it stops at the first duplicate, so
                 // at most one duplicate error is reported. With 4 events it makes up to 3+2+1 = 6
                 // comparisons.
                 for (int index = 0; isValid && index < this.Value.Count; index++)
@@ -835,7 +835,7 @@ namespace SYMETRO.Entities
                         {
                             StudentMedicalEvent studentmedical1 = this.Value[index1++] as StudentMedicalEvent;
                             // The error is attached to the later event of the pair.
-                            if ((studentmedical1 != null) && (studentmedicalevent.HasSameMedicalEvent(studentmedical1)) )
+                            if ((studentmedical1 != null) && studentmedical1.Status != MedicalEventStatus.Deleted && (studentmedicalevent.HasSameMedicalEvent(studentmedical1)) )
                             {
                                 isValid = false;
                                 this.ValidationErrors.Add(new ValidationError("Same Medical Event is found more than once", "StudentMedicalEvents", studentmedical1));

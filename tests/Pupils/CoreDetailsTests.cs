@@ -167,6 +167,9 @@ namespace SYMETRO.Tests.Pupils
             events.Add(Event(2, 61, 71, D(2020, 3, 2)));
             Assert.False(events.Valid());
             Assert.Equal("Same Medical Event is found more than once", events.ValidationErrors.Item(0).Message);
+            events.Item(1).Status = MedicalEventStatus.Deleted;
+            Assert.True(events.Valid());
+            events.Item(1).Status = MedicalEventStatus.New;
             events.Item(1).EventTypeDescription = (MedicalEventType)LookupCache.GetMedicalEventTypes().ItemByID(72);
             Assert.False(events.Valid());
             Assert.Equal("The Description selected does not belong to the Event Type", events.ValidationErrors.Item(0).Message);
