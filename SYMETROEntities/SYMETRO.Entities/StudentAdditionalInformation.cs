@@ -831,7 +831,7 @@ namespace SYMETRO.Entities
 				inCareDetails.Changed() || freeMealDetails.Changed() || freeSchoolMilkDetails.Changed()
 				||(inCareDetails.Count != inCareCount)
 				||(freeMealDetails.Count!=freeMealCount
-				||(freeSchoolMilkDetails.Count!=freeMilkCount))||
+				||(freeSchoolMilkDetails.Count!=freeMilkCount))||(freeSchoolTransport.Count != freeSchoolTransportCount)||
 				childProtectionRecords.Changed() || m_StudentDisabilities.Changed() || m_StudentYoungCarers.Changed()
 				|| linkedAgent.Changed() || linkedAgencies.Changed() || freeSchoolTransport.Changed() || learnerSupports.Changed()
 				|| pupilPremiums.Changed() || employments.Changed() || serviceChildernConcerns.Changed();
@@ -860,6 +860,7 @@ namespace SYMETRO.Entities
 			inCareCount = inCareDetails.Count;
 			freeMealCount = freeMealDetails.Count;
 			freeMilkCount = freeSchoolMilkDetails.Count;
+			freeSchoolTransportCount = freeSchoolTransport.Count;
 
 			inCareDetails.ClearChangedFlags();
 			childProtectionRecords.ClearChangedFlags();

@@ -112,6 +112,10 @@ namespace SYMETRO.Tests.Pupils
             Assert.True(information.Changed());
             information.ClearChangeFlags();
             Assert.False(information.Changed());
+            information.FreeSchoolTransport.RemoveAt(0);
+            Assert.True(information.Changed());
+            information.ClearChangeFlags();
+            Assert.False(information.Changed());
         }
 
         [Fact]
